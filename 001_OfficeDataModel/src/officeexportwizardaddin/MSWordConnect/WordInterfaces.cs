@@ -1,0 +1,9 @@
+namespace OfficeExportWizardAddin
+{
+    using System.Collections;
+
+    public interface IHasComponentCollection
+    {
+        ArrayList Collection { get; }
+    }
+}

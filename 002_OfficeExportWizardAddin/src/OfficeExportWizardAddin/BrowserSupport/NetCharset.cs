@@ -1,0 +1,6 @@
+using System.Collections;
+
+internal class NetCharset
+{
+	internal static Hashtable charsetMap;
+}
