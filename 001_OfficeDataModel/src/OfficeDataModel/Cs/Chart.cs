@@ -35,7 +35,7 @@ namespace OfficeExportWizardAddin
 			Caption = caption;
 			Summary = summary;
 			Categories = new DataItemCollection("Category", numCategories, true );
-			Serieses = new SeriesCollection( numSeries, numCategories );
+			Serieses = new SeriesCollection();
 			
 			// onto make series, start it with an series-label item
 			for ( int i = 0; i < numSeries; i++)
@@ -44,7 +44,7 @@ namespace OfficeExportWizardAddin
 				sdi.IsHeader = true;
 
 				// for each series create an equal number of data items to category items specified
-				Series s = new Series( sdi, numCategories );
+				Series s = new Series( sdi, 0 );
 				for ( int j = 0; j < numCategories; j++ )
 				{
 					s.DataItems.Add( new StringDataItem("") );

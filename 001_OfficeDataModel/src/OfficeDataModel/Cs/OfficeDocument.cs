@@ -8,8 +8,9 @@ namespace OfficeExportWizardAddin
 
 	[XmlInclude(typeof(Presentation))]
 	[XmlInclude(typeof(WordDocument))]
+	[XmlInclude(typeof(Spreadsheet))]
 
-	public abstract class OfficeDocument : OfficeComponent, IHasComponentCollection
+	public abstract class OfficeDocument : OfficeParts, IHasComponentCollection
 	{
 		
 		private Hashtable _styles = new Hashtable(); // string, style pairs
@@ -19,7 +20,6 @@ namespace OfficeExportWizardAddin
 		private MetaInfo _meta = null;
 		
 		// Documents also have contents
-		private OfficePartCollection _documentContent = null;
 
 		
 		
@@ -95,15 +95,16 @@ namespace OfficeExportWizardAddin
 			}
 		}
 		
+		[XmlIgnore]
 		public OfficePartCollection DocumentContent
 		{
 			get
 			{
-				return _documentContent;
+				return Content;
 			}
 			set
 			{
-				_documentContent = value;
+				Content = value;
 			}
 		}
 
@@ -115,6 +116,18 @@ namespace OfficeExportWizardAddin
 			{
 				return DocumentContent.GetArrayList();
 			}
+		}
+
+		// the processed XML of this document (RawToProcessedXML.xslt), made once per save
+		private byte[] _processedXML = null;
+
+		// writes a page of the published document into output (then closed), through the stylesheet of transform;
+		// a save begins with the intro index, so the document is serialized afresh there
+		public void Transform(Transforms transform, System.Xml.Xsl.XsltArgumentList args, System.IO.Stream output)
+		{
+			if (_processedXML == null || transform == Transforms.ProcessedToIntroIndex)
+				_processedXML = Stylesheets.Process(this);
+			Stylesheets.Apply(transform, _processedXML, args, output);
 		}
 
 	}

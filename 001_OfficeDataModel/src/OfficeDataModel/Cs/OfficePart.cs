@@ -19,10 +19,14 @@ namespace OfficeExportWizardAddin
     [XmlInclude(typeof(Chart))]
     [XmlInclude(typeof(Table))]
     [XmlInclude(typeof(TableRow))]
+    [XmlInclude(typeof(Section))]
+    [XmlInclude(typeof(Sheet))]
     public abstract class OfficePart : OfficeComponent
     {
         private string _style = "";
         private bool _isReviewNote = false;
+        private bool _isSpeakerNote = false;
+        private TextStyle _partStyle = null;
         private Slide.SlideRegions _layoutRegion = Slide.SlideRegions.NoRegion;
 
         public OfficePart(OfficeComponent parent)
@@ -47,6 +51,34 @@ namespace OfficeExportWizardAddin
 			set
 			{
 				_style = value;
+			}
+		}
+
+		// the part's style; the Style attribute carries its name
+		[XmlIgnore]
+		public TextStyle PartStyle
+		{
+			get
+			{
+				return _partStyle;
+			}
+			set
+			{
+				_partStyle = value;
+				_style = (object.ReferenceEquals(value, null) ? "" : value.Name);
+			}
+		}
+
+		[XmlAttribute]
+		public bool IsSpeakerNote
+		{
+			get
+			{
+				return _isSpeakerNote;
+			}
+			set
+			{
+				_isSpeakerNote = value;
 			}
 		}
 

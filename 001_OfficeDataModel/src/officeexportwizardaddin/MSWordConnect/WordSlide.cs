@@ -9,7 +9,7 @@ namespace OfficeExportWizardAddin
 	/// <summary>
 	/// Slide or Page of document
 	/// </summary>
-	public class Slide : OfficePart, IHasComponentCollection
+	public class Slide : OfficeParts, IHasComponentCollection
 	{
 		public enum SlideLayouts
 		{
@@ -47,11 +47,6 @@ namespace OfficeExportWizardAddin
 		private int _slideNum = 0;
 		private SlideLayouts _layout=SlideLayouts.NoLayout;
 		private string _slideTitle="";
-
-        /// <summary>
-        /// All document data is stored in this collection
-        /// </summary>
-        private OfficePartCollection _partCollection = null;
 
         private OfficePartCollection _speakerNoteCollection = null;
 
@@ -111,15 +106,16 @@ namespace OfficeExportWizardAddin
 			}
 		}
 
+        [XmlIgnore]
         public OfficePartCollection PartCollection
         {
             get
             {
-                return _partCollection;
+                return Content;
             }
             set
             {
-                _partCollection = value;
+                Content = value;
             }
         }
 

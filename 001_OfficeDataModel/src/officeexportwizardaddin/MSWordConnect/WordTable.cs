@@ -65,7 +65,11 @@ namespace OfficeExportWizardAddin
 
 	public class TableData : OfficePart
 	{
+        // a header cell heads its row or its column
+        public enum HeaderType { None, Row, Column };
+
         private OfficePart _part;
+        private HeaderType _header = HeaderType.None;
 
         [XmlAttribute]
         public int RowSpan;
@@ -112,6 +116,19 @@ namespace OfficeExportWizardAddin
                 {
                     _part.Parent = this;
                 }
+            }
+        }
+
+        [XmlAttribute("HeaderType")]
+        public HeaderType Header
+        {
+            get
+            {
+                return _header;
+            }
+            set
+            {
+                _header = value;
             }
         }
 

@@ -7,7 +7,7 @@ namespace OfficeExportWizardAddin
 
 
 
-	[XmlInclude(typeof(Paragraph)), XmlInclude(typeof(Header))]
+	[XmlInclude(typeof(Paragraph)), XmlInclude(typeof(Heading))]
 	public class TextRangeContainer : OfficePart
 	{
 		private TextRangeCollection _content=null;
@@ -53,9 +53,23 @@ namespace OfficeExportWizardAddin
                 _content = value;
             }
         }
+
+        public int Count
+        {
+            get { return _content.Count; }
+        }
+
+        // adds a range to this container; the range's parent becomes this
+        public int Add(TextRange range)
+        {
+            if (range != null)
+                range.Parent = this;
+            return _content.Add(range);
+        }
 	}
 
 	[XmlInclude(typeof(LinkRange)), XmlInclude(typeof(Break))]
+	[XmlInclude(typeof(Anchor))]
 	public class TextRange : OfficePart
 	{
 		private string _textRangeContent = "";

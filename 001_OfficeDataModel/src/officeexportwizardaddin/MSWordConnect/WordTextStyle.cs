@@ -85,6 +85,7 @@ namespace OfficeExportWizardAddin
 		public enum TextAlignStatus { none, center, left, right, justify };
 
 		public enum TextEffectStatus { None, On, Off };
+		public enum StyleOutputMode { Screen, Print };
 		public enum FontFamily { None=0, Serif, SansSerif, Cursive, Fantasy, Monospace }
 		public static string FontFamilyCSSName(FontFamily family)
 		{
@@ -100,7 +101,7 @@ namespace OfficeExportWizardAddin
 			return "";
 		}
 
-		public enum ListStyle {None=0, Decimal, LowerAlpha, LowerRoman, UpperAlpha, UpperRoman, Circle, Disc, Square};
+		public enum ListStyle {None=0, Decimal, LowerAlpha, LowerRoman, UpperAlpha, UpperRoman, Circle, Disc, Square, HangingBullet, Hyphen};
 		public static string ListStyleCSSName(ListStyle style)
 		{
 			switch (style)
@@ -113,6 +114,10 @@ namespace OfficeExportWizardAddin
 				case ListStyle.Circle:				return "circle";
 				case ListStyle.Disc:				return "disc";
 				case ListStyle.Square:				return "square";
+				// the lists' own style: items indented, no marker
+				case ListStyle.HangingBullet:		return "none";
+				// a dash is no CSS list-style-type; a plain bullet is the closest
+				case ListStyle.Hyphen:				return "disc";
 				case ListStyle.None:				return "";
 			}
 			return "";
@@ -164,6 +169,7 @@ namespace OfficeExportWizardAddin
 			SubScript = orig.SubScript;
 			SuperScript = orig.SuperScript;
 			FontColor = (orig.FontColor == null) ? null : new WebColor(orig.FontColor);
+			FontName = orig.FontName;
 			FontSize = orig.FontSize;
 			GenericFontFamily = orig.GenericFontFamily;
 			Align = orig.Align;
@@ -371,13 +377,21 @@ namespace OfficeExportWizardAddin
 		/// </summary>
 		public override string ToString()
 		{
+			return ToString(StyleOutputMode.Screen);
+		}
+
+		/// <summary>
+		/// The CSS for screen, or for print (black text, no background colour)
+		/// </summary>
+		public string ToString(StyleOutputMode mode)
+		{
 			StringBuilder sb=new StringBuilder();
 
             sb.Append("." + Name + "\r\n");
 			sb.Append("{\r\n");
 
 			if (FontColor != null)
-				sb.Append("\tcolor: " + FontColor + ";\r\n");
+				sb.Append("\tcolor: " + (mode == StyleOutputMode.Print ? "#000000" : FontColor.ToString()) + ";\r\n");
 
 			if (GenericFontFamily == FontFamily.None)
 			{
@@ -422,7 +436,7 @@ namespace OfficeExportWizardAddin
 			else if (SuperScript == TextEffectStatus.Off || SubScript == TextEffectStatus.Off)
 				sb.Append("\tvertical-align: baseline;\r\n");
 			
-			if (BackgroundColor != null)
+			if (BackgroundColor != null && mode == StyleOutputMode.Screen)
 				sb.Append("\tbackground-color: " + BackgroundColor + ";\r\n");
 			// this is applied to a list item
 			if (ListItemStyle != ListStyle.None)
