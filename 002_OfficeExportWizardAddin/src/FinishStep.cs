@@ -42,7 +42,8 @@ namespace OfficeExportWizardAddin
 		    string theURL = ((OfficeExportBaseWizard)this.Wizard).Config.FinalURL;
             base.OnFinish();
             if (DisplayHTMLOnFinish.Checked && theURL != null && theURL.Trim().Length > 0) {
-				System.Diagnostics.Process.Start(theURL);
+				if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", "\"" + theURL + "\"");	// Mono's shell execute opens nothing on Linux
+				else System.Diagnostics.Process.Start(theURL);
 			}
 		}
 

@@ -160,9 +160,6 @@ namespace OfficeExportWizardAddin
             rootstate["ilvl"] = "0";
 
             rootstate["listtext"] = null;
-
-            progress_listener = null;
-            cancelled = null;
 		}
 
         internal void RegisterListeners(RtfProgressListener prog, object p_param, RtfIsParseCancelled can, object c_param)
@@ -208,7 +205,7 @@ namespace OfficeExportWizardAddin
 			{
                 // Handle Listeners
                 if (cancelled != null && cancelled_object != null && cancelled(cancelled_object)) return;
-                if (progress_listener != null) progress_listener(progress_object, c);
+                if (progress_listener != null) progress_listener(progress_object, (int)((long)c * 100 / str.Length));
                 System.Windows.Forms.Application.DoEvents();
 
 				if (str[c] == '{') 
@@ -340,14 +337,14 @@ namespace OfficeExportWizardAddin
 							c+=2;
 							chars += read_8bit_char(str, ref c);
 						}
-                        else if (str.Substring(c + 1, 6) == "rquote"
-                            || str.Substring(c + 1, 6) == "lquote")
+                        else if (string.CompareOrdinal(str, c + 1, "rquote", 0, 6) == 0
+                            || string.CompareOrdinal(str, c + 1, "lquote", 0, 6) == 0)
                         {
                             c += 7;
                             if (str[c] == ' ') c++;
                             chars += "'";
 						}
-                        else if (str.Substring(c + 1, 3) == "tab")
+                        else if (string.CompareOrdinal(str, c + 1, "tab", 0, 3) == 0)
                         {
                             chars += " ";
                             c += 4;
@@ -474,7 +471,7 @@ namespace OfficeExportWizardAddin
             if (footer != null && oeons != null) oeons.Add(footer);
 
             WordDocument wd = owner as WordDocument;
-            if (wd != null) wd.TableOfContents = toc.TheLists;
+            if (wd != null && origtarget == wd) wd.TableOfContents = toc.TheLists;
 		}
 
 		private void handlecmd(string cmd, string param, string str, ref int i)
@@ -948,7 +945,7 @@ namespace OfficeExportWizardAddin
                             int thissect = sectionnum;
                             try
                             {
-                                OfficePart parent = l.Parent;
+                                OfficeComponent parent = l.Parent;
                                 while(!(parent is Section)) parent = parent.Parent;
                                 thissect = ((Section)parent).Number;
                             }
@@ -986,16 +983,16 @@ namespace OfficeExportWizardAddin
         private void initparastyle(TextStyle style)
         {
             // Paragraph alignment flags; don't bleed across
-            style.Align = TextStyle.TextAlignStatus.NoAlign;
+            style.Align = TextStyle.TextAlignStatus.none;
 
             if (lookup("ql") != null)
-                style.Align = TextStyle.TextAlignStatus.LeftAlign;
+                style.Align = TextStyle.TextAlignStatus.left;
             else if (lookup("qc") != null)
-                style.Align = TextStyle.TextAlignStatus.CenterAlign;
+                style.Align = TextStyle.TextAlignStatus.center;
             else if (lookup("qr") != null)
-                style.Align = TextStyle.TextAlignStatus.RightAlign;
+                style.Align = TextStyle.TextAlignStatus.right;
             else if (lookup("qj") != null)
-                style.Align = TextStyle.TextAlignStatus.JustifyAlign;
+                style.Align = TextStyle.TextAlignStatus.justify;
         }
 
         private void initliststyle(TextStyle style)
@@ -1030,7 +1027,7 @@ namespace OfficeExportWizardAddin
                 {
                     x = int.Parse(text);
                     rootstate["_lastnum" + level + "_"] = "num";
-                    liststyle = TextStyle.ListStyle.Numeric;
+                    liststyle = TextStyle.ListStyle.Decimal;
                 }
                 catch (Exception)
                 {
@@ -1052,15 +1049,15 @@ namespace OfficeExportWizardAddin
                 {
                     case "num":
                         x = int.Parse(text);
-                        liststyle = TextStyle.ListStyle.Numeric;
+                        liststyle = TextStyle.ListStyle.Decimal;
                         break;
                     case "roman":
                         x = parseroman(text);
-                        liststyle = char.IsUpper(text[0]) ? TextStyle.ListStyle.RomanUpper : TextStyle.ListStyle.RomanLower;
+                        liststyle = char.IsUpper(text[0]) ? TextStyle.ListStyle.UpperRoman : TextStyle.ListStyle.LowerRoman;
                         break;
                     case "alpha":
                         x = parsebase26(text);
-                        liststyle = char.IsUpper(text[0]) ? TextStyle.ListStyle.AlphaUpper : TextStyle.ListStyle.AlphaLower;
+                        liststyle = char.IsUpper(text[0]) ? TextStyle.ListStyle.UpperAlpha : TextStyle.ListStyle.LowerAlpha;
                         break;
                 }
             }
@@ -1089,7 +1086,7 @@ namespace OfficeExportWizardAddin
                 }
             }
 
-            liststyle = char.IsUpper(text[0]) ? TextStyle.ListStyle.RomanUpper : TextStyle.ListStyle.RomanLower;
+            liststyle = char.IsUpper(text[0]) ? TextStyle.ListStyle.UpperRoman : TextStyle.ListStyle.LowerRoman;
             return i;
         }
 
@@ -1119,7 +1116,7 @@ namespace OfficeExportWizardAddin
                 mult *= 26;
             }
 
-            liststyle = char.IsUpper(text[0]) ? TextStyle.ListStyle.AlphaUpper : TextStyle.ListStyle.AlphaLower;
+            liststyle = char.IsUpper(text[0]) ? TextStyle.ListStyle.UpperAlpha : TextStyle.ListStyle.LowerAlpha;
             return sum;
         }
 

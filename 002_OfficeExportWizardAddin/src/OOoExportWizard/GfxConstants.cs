@@ -55,12 +55,12 @@ namespace OfficeExportWizardAddin
 			if (includeTextOnly) 
 			{
 				textOnly = new OutputFormat("TextOnly", "Text Only",
-					OutputFormat.Transforms.ProcessedToTextOnly, "textonly", true);
+					Transforms.ProcessedToTextOnly, "textonly", true);
 			}
 			if (includeTextMostly) 
 			{
 				textMostly = new OutputFormat("TextMostly", "Text Mostly",
-					OutputFormat.Transforms.ProcessedToTextMostly, "textmostly", true);
+					Transforms.ProcessedToTextMostly, "textmostly", true);
 				if (includeTextOnly) 
 				{
 					textOnly.OtherOutputFormats.Add(textMostly);
@@ -70,7 +70,7 @@ namespace OfficeExportWizardAddin
 			if (includeHandout) 
 			{
 				handout = new OutputFormat("Handout", "Handout",
-					OutputFormat.Transforms.ProcessedToHandout, "handout", false);
+					Transforms.ProcessedToHandout, "handout", false);
 				if (includeTextOnly) 
 				{
 					textOnly.OtherOutputFormats.Add(handout);
@@ -85,7 +85,7 @@ namespace OfficeExportWizardAddin
 			if (includeOutline) 
 			{
 				outline = new OutputFormat("Outline", "Outline",
-					OutputFormat.Transforms.ProcessedToOutline,"outline", false);
+					Transforms.ProcessedToOutline,"outline", false);
 				if (includeTextOnly) 
 				{
 					textOnly.OtherOutputFormats.Add(outline);
@@ -112,7 +112,7 @@ namespace OfficeExportWizardAddin
 				if (include320x240) 
 				{
 					gfx320x240 = new GraphicOutputFormat("320x240",
-						OutputFormat.Transforms.ProcessedToImage, "320x240", 320, 240);
+						Transforms.ProcessedToImage, "320x240", 320, 240);
 					if (includeTextOnly) 
 					{
 						gfx320x240.OtherOutputFormats.Add(textOnly);
@@ -133,7 +133,7 @@ namespace OfficeExportWizardAddin
 				if (include640x480) 
 				{
 					gfx640x480 = new GraphicOutputFormat("640x480",
-						OutputFormat.Transforms.ProcessedToImage, "640x480", 640, 480);
+						Transforms.ProcessedToImage, "640x480", 640, 480);
 					if (includeTextOnly) 
 					{
 						gfx640x480.OtherOutputFormats.Add(textOnly);
@@ -154,7 +154,7 @@ namespace OfficeExportWizardAddin
 				if (include800x600) 
 				{
 					gfx800x600 = new GraphicOutputFormat("800x600",
-						OutputFormat.Transforms.ProcessedToImage, "800x600", 800, 600);
+						Transforms.ProcessedToImage, "800x600", 800, 600);
 					if (includeTextOnly) 
 					{
 						gfx800x600.OtherOutputFormats.Add(textOnly);
@@ -175,7 +175,7 @@ namespace OfficeExportWizardAddin
 				if (include1024x768) 
 				{
 					gfx1024x768 = new GraphicOutputFormat("1024x768",
-						OutputFormat.Transforms.ProcessedToImage, "1024x768", 1024, 768);
+						Transforms.ProcessedToImage, "1024x768", 1024, 768);
 					if (includeTextOnly) 
 					{
 						gfx1024x768.OtherOutputFormats.Add(textOnly);
@@ -196,7 +196,7 @@ namespace OfficeExportWizardAddin
 				if (include1280x1024) 
 				{
 					gfx1280x1024 = new GraphicOutputFormat("1280x1024",
-						OutputFormat.Transforms.ProcessedToImage, "1280x1024", 1280, 1024);
+						Transforms.ProcessedToImage, "1280x1024", 1280, 1024);
 					if (includeTextOnly) 
 					{
 						gfx1280x1024.OtherOutputFormats.Add(textOnly);

@@ -170,9 +170,9 @@ namespace OfficeExportWizardAddin
             TextStyle ts = new TextStyle(name);
 
             if(font.Bold == Office.MsoTriState.msoTrue)
-                ts.Bold = TextStyle.TextEffectStatus.Yes;
+                ts.Bold = TextStyle.TextEffectStatus.On;
             else
-                ts.Bold = TextStyle.TextEffectStatus.No;
+                ts.Bold = TextStyle.TextEffectStatus.Off;
 
             int rgb = 0;
             try
@@ -186,34 +186,34 @@ namespace OfficeExportWizardAddin
             ts.FontColor = new WebColor(rgb);
 
             if(font.Emboss == Office.MsoTriState.msoTrue)
-                ts.Emboss = TextStyle.TextEffectStatus.Yes;
+                ts.Emboss = TextStyle.TextEffectStatus.On;
             else
-                ts.Emboss = TextStyle.TextEffectStatus.No;
+                ts.Emboss = TextStyle.TextEffectStatus.Off;
 
             if(font.Italic == Office.MsoTriState.msoTrue)
-                ts.Italic = TextStyle.TextEffectStatus.Yes;
+                ts.Italic = TextStyle.TextEffectStatus.On;
             else
-                ts.Italic = TextStyle.TextEffectStatus.No;
+                ts.Italic = TextStyle.TextEffectStatus.Off;
 
             if(font.Shadow == Office.MsoTriState.msoTrue)
-                ts.Shadow = TextStyle.TextEffectStatus.Yes;
+                ts.Shadow = TextStyle.TextEffectStatus.On;
             else
-                ts.Shadow = TextStyle.TextEffectStatus.No;
+                ts.Shadow = TextStyle.TextEffectStatus.Off;
 
             if(font.Subscript == Office.MsoTriState.msoTrue)
-                ts.SubScript = TextStyle.TextEffectStatus.Yes;
+                ts.SubScript = TextStyle.TextEffectStatus.On;
             else
-                ts.SubScript = TextStyle.TextEffectStatus.No;
+                ts.SubScript = TextStyle.TextEffectStatus.Off;
 
             if(font.Superscript == Office.MsoTriState.msoTrue)
-                ts.SuperScript = TextStyle.TextEffectStatus.Yes;
+                ts.SuperScript = TextStyle.TextEffectStatus.On;
             else
-                ts.SuperScript = TextStyle.TextEffectStatus.No;
+                ts.SuperScript = TextStyle.TextEffectStatus.Off;
 
             if(font.Underline == Office.MsoTriState.msoTrue)
-                ts.Underline = TextStyle.TextEffectStatus.Yes;
+                ts.Underline = TextStyle.TextEffectStatus.On;
             else
-                ts.Underline = TextStyle.TextEffectStatus.No;
+                ts.Underline = TextStyle.TextEffectStatus.Off;
 
             ts.FontName = font.Name;
 
@@ -261,13 +261,13 @@ namespace OfficeExportWizardAddin
             string TM = "TitleMaster-";
             string SM = "SlideMaster-";
 
-            if (part.LayoutRegion == OfficePart.LayoutRegions.Title)
+            if (part.LayoutRegion == Slide.SlideRegions.Title)
             {
-                result = (slide.Layout == Slide.SlideLayouts.TitleSlide ? TM : SM) + "Title";
+                result = (slide.Layout == Slide.SlideLayouts.Title ? TM : SM) + "Title";
             }
-            else if (part.LayoutRegion == OfficePart.LayoutRegions.Content)
+            else if (part.LayoutRegion == Slide.SlideRegions.SubTitle)
             {
-                result = (slide.Layout == Slide.SlideLayouts.TitleSlide ? TM : SM) + "Body";
+                result = (slide.Layout == Slide.SlideLayouts.Title ? TM : SM) + "Body";
             }
             else
                 result = SM + "Body";
@@ -281,18 +281,18 @@ namespace OfficeExportWizardAddin
                 case PowerPoint.PpSlideLayout.ppLayoutBlank: 
                     return Slide.SlideLayouts.Blank;
                 case PowerPoint.PpSlideLayout.ppLayoutTitle: 
-                    return Slide.SlideLayouts.TitleSlide;
+                    return Slide.SlideLayouts.Title;
                 case PowerPoint.PpSlideLayout.ppLayoutFourObjects: 
-                    return Slide.SlideLayouts.FourColumn;
+                    return Slide.SlideLayouts.TitleAndQuadrants;
                 case PowerPoint.PpSlideLayout.ppLayoutLargeObject: 
-                    return Slide.SlideLayouts.MainPoint;
+                    return Slide.SlideLayouts.SingleRegion;
                 case PowerPoint.PpSlideLayout.ppLayoutText: 
                 case PowerPoint.PpSlideLayout.ppLayoutTable: 
                 case PowerPoint.PpSlideLayout.ppLayoutOrgchart: 
                 case PowerPoint.PpSlideLayout.ppLayoutChart: 
                 case PowerPoint.PpSlideLayout.ppLayoutTitleOnly: 
                 case PowerPoint.PpSlideLayout.ppLayoutObject: 
-                    return Slide.SlideLayouts.OneColumn;
+                    return Slide.SlideLayouts.TitleAndSingleRegion;
                 case PowerPoint.PpSlideLayout.ppLayoutTwoColumnText:
                 case PowerPoint.PpSlideLayout.ppLayoutTextAndChart: 
                 case PowerPoint.PpSlideLayout.ppLayoutChartAndText: 
@@ -302,25 +302,25 @@ namespace OfficeExportWizardAddin
                 case PowerPoint.PpSlideLayout.ppLayoutObjectAndText: 
                 case PowerPoint.PpSlideLayout.ppLayoutTextAndMediaClip: 
                 case PowerPoint.PpSlideLayout.ppLayoutMediaClipAndText: 
-                    return Slide.SlideLayouts.TwoColumn;
+                    return Slide.SlideLayouts.TitleAndLeftRightHalves;
                 case PowerPoint.PpSlideLayout.ppLayoutTextAndTwoObjects: 
-                    return Slide.SlideLayouts.ThreeColumnRight;
+                    return Slide.SlideLayouts.TitleAndLeftRightHalvesRightSplit;
                 case PowerPoint.PpSlideLayout.ppLayoutTextOverObject: 
-                    return Slide.SlideLayouts.Column;
+                    return Slide.SlideLayouts.TitleAndUpDownHalves;
                 case PowerPoint.PpSlideLayout.ppLayoutObjectOverText: 
-                    return Slide.SlideLayouts.Column;
+                    return Slide.SlideLayouts.TitleAndUpDownHalves;
                 case PowerPoint.PpSlideLayout.ppLayoutTwoObjectsAndText: 
-                    return Slide.SlideLayouts.ThreeColumn;
+                    return Slide.SlideLayouts.TitleAndLeftRightHalvesLeftSplit;
                 case PowerPoint.PpSlideLayout.ppLayoutTwoObjectsOverText: 
-                    return Slide.SlideLayouts.ThreeColumnTop;
+                    return Slide.SlideLayouts.TitleAndUpDownHalvesUpSplit;
                 default:
                     return Slide.SlideLayouts.Blank;
             }
         }
 
-        private static OfficePart.LayoutRegions GetLayoutRegion(PowerPoint.Slide slide, PowerPoint.Shape shape)
+        private static Slide.SlideRegions GetLayoutRegion(PowerPoint.Slide slide, PowerPoint.Shape shape)
         {
-            OfficePart.LayoutRegions otherResult = OfficePart.LayoutRegions.Unknown;
+            Slide.SlideRegions otherResult = Slide.SlideRegions.NoRegion;
             for(int phNumber = 1; phNumber <= slide.Shapes.Placeholders.Count ; phNumber++)
             {
                 if(shape == slide.Shapes.Placeholders.Item(phNumber))
@@ -330,14 +330,14 @@ namespace OfficeExportWizardAddin
                         case (PowerPoint.PpSlideLayout.ppLayoutLargeObject):
                             switch(phNumber)
                             {
-                                case 1: otherResult = OfficePart.LayoutRegions.Col1; break;
+                                case 1: otherResult = Slide.SlideRegions.MainRegion; break;
                             }
                             break;
                         case (PowerPoint.PpSlideLayout.ppLayoutTitle):
                             switch(phNumber)
                             {
-                                case 1: otherResult = OfficePart.LayoutRegions.Title; break;
-                                case 2: otherResult = OfficePart.LayoutRegions.Content; break;
+                                case 1: otherResult = Slide.SlideRegions.Title; break;
+                                case 2: otherResult = Slide.SlideRegions.SubTitle; break;
                             }
                             break;
                         case (PowerPoint.PpSlideLayout.ppLayoutText):
@@ -348,8 +348,8 @@ namespace OfficeExportWizardAddin
                         case (PowerPoint.PpSlideLayout.ppLayoutObject):
                             switch(phNumber)
                             {
-                                case 1: otherResult = OfficePart.LayoutRegions.Title; break;
-                                case 2: otherResult = OfficePart.LayoutRegions.Col1; break;
+                                case 1: otherResult = Slide.SlideRegions.Title; break;
+                                case 2: otherResult = Slide.SlideRegions.MainRegion; break;
                             }
                             break;
                         case (PowerPoint.PpSlideLayout.ppLayoutTwoColumnText):
@@ -363,55 +363,55 @@ namespace OfficeExportWizardAddin
                         case (PowerPoint.PpSlideLayout.ppLayoutMediaClipAndText):
                             switch(phNumber)
                             {
-                                case 1: otherResult = OfficePart.LayoutRegions.Title; break;
-                                case 2: otherResult = OfficePart.LayoutRegions.Col2; break;
-                                case 3: otherResult = OfficePart.LayoutRegions.Col3; break;
+                                case 1: otherResult = Slide.SlideRegions.Title; break;
+                                case 2: otherResult = Slide.SlideRegions.LeftHalf; break;
+                                case 3: otherResult = Slide.SlideRegions.RightHalf; break;
                             }
                             break;
                         case (PowerPoint.PpSlideLayout.ppLayoutTwoObjectsAndText):
                             switch(phNumber)
                             {
-                                case 1: otherResult = OfficePart.LayoutRegions.Title; break;
-                                case 2: otherResult = OfficePart.LayoutRegions.Col7; break;
-                                case 3: otherResult = OfficePart.LayoutRegions.Col8; break;
-                                case 4: otherResult = OfficePart.LayoutRegions.Col3; break;
+                                case 1: otherResult = Slide.SlideRegions.Title; break;
+                                case 2: otherResult = Slide.SlideRegions.QuadrantII; break;
+                                case 3: otherResult = Slide.SlideRegions.QuadrantIII; break;
+                                case 4: otherResult = Slide.SlideRegions.RightHalf; break;
                             }
                             break;
                         case (PowerPoint.PpSlideLayout.ppLayoutTextAndTwoObjects):
                             switch(phNumber)
                             {
-                                case 1: otherResult = OfficePart.LayoutRegions.Title; break;
-                                case 2: otherResult = OfficePart.LayoutRegions.Col2; break;
-                                case 3: otherResult = OfficePart.LayoutRegions.Col6; break;
-                                case 4: otherResult = OfficePart.LayoutRegions.Col9; break;
+                                case 1: otherResult = Slide.SlideRegions.Title; break;
+                                case 2: otherResult = Slide.SlideRegions.LeftHalf; break;
+                                case 3: otherResult = Slide.SlideRegions.QuadrantI; break;
+                                case 4: otherResult = Slide.SlideRegions.QuadrantIV; break;
                             }
                             break;
                         case (PowerPoint.PpSlideLayout.ppLayoutObjectOverText):
                         case (PowerPoint.PpSlideLayout.ppLayoutTextOverObject):
                             switch(phNumber)
                             {
-                                case 1: otherResult = OfficePart.LayoutRegions.Title; break;
-                                case 2: otherResult = OfficePart.LayoutRegions.Col4; break;
-                                case 3: otherResult = OfficePart.LayoutRegions.Col5; break;
+                                case 1: otherResult = Slide.SlideRegions.Title; break;
+                                case 2: otherResult = Slide.SlideRegions.UpHalf; break;
+                                case 3: otherResult = Slide.SlideRegions.DownHalf; break;
                             }
                             break;
                         case (PowerPoint.PpSlideLayout.ppLayoutTwoObjectsOverText):
                             switch(phNumber)
                             {
-                                case 1: otherResult = OfficePart.LayoutRegions.Title; break;
-                                case 2: otherResult = OfficePart.LayoutRegions.Col7; break;
-                                case 3: otherResult = OfficePart.LayoutRegions.Col6; break;
-                                case 4: otherResult = OfficePart.LayoutRegions.Col5; break;
+                                case 1: otherResult = Slide.SlideRegions.Title; break;
+                                case 2: otherResult = Slide.SlideRegions.QuadrantII; break;
+                                case 3: otherResult = Slide.SlideRegions.QuadrantI; break;
+                                case 4: otherResult = Slide.SlideRegions.DownHalf; break;
                             }
                             break;
                         case (PowerPoint.PpSlideLayout.ppLayoutFourObjects):
                             switch(phNumber)
                             {
-                                case 1: otherResult = OfficePart.LayoutRegions.Title; break;
-                                case 2: otherResult = OfficePart.LayoutRegions.Col7; break;
-                                case 3: otherResult = OfficePart.LayoutRegions.Col6; break;
-                                case 4: otherResult = OfficePart.LayoutRegions.Col8; break;
-                                case 5: otherResult = OfficePart.LayoutRegions.Col9; break;
+                                case 1: otherResult = Slide.SlideRegions.Title; break;
+                                case 2: otherResult = Slide.SlideRegions.QuadrantII; break;
+                                case 3: otherResult = Slide.SlideRegions.QuadrantI; break;
+                                case 4: otherResult = Slide.SlideRegions.QuadrantIII; break;
+                                case 5: otherResult = Slide.SlideRegions.QuadrantIV; break;
                             }
                             break;
                     }
@@ -425,11 +425,11 @@ namespace OfficeExportWizardAddin
         {
             switch(paragraph.ParagraphFormat.Alignment)
             {
-                case PowerPoint.PpParagraphAlignment.ppAlignCenter: ts.Align = TextStyle.TextAlignStatus.Center; break;
-                case PowerPoint.PpParagraphAlignment.ppAlignJustify: ts.Align = TextStyle.TextAlignStatus.Justify; break;
-                case PowerPoint.PpParagraphAlignment.ppAlignLeft: ts.Align = TextStyle.TextAlignStatus.Left; break;
-                case PowerPoint.PpParagraphAlignment.ppAlignRight: ts.Align = TextStyle.TextAlignStatus.Right; break;
-                default: ts.Align = TextStyle.TextAlignStatus.Unknown; break;
+                case PowerPoint.PpParagraphAlignment.ppAlignCenter: ts.Align = TextStyle.TextAlignStatus.center; break;
+                case PowerPoint.PpParagraphAlignment.ppAlignJustify: ts.Align = TextStyle.TextAlignStatus.justify; break;
+                case PowerPoint.PpParagraphAlignment.ppAlignLeft: ts.Align = TextStyle.TextAlignStatus.left; break;
+                case PowerPoint.PpParagraphAlignment.ppAlignRight: ts.Align = TextStyle.TextAlignStatus.right; break;
+                default: ts.Align = TextStyle.TextAlignStatus.none; break;
             }
         }
 
@@ -440,7 +440,7 @@ namespace OfficeExportWizardAddin
             {
                 indentStyle = new TextStyle("hangingbullet");
                 indentStyle.FontSize = 1;
-                indentStyle.ListItemStyle = TextStyle.ListStyle.Indent;
+                indentStyle.ListItemStyle = TextStyle.ListStyle.HangingBullet;
                 doc.AddStyle(indentStyle.Name, indentStyle);
             }
 
@@ -523,12 +523,12 @@ namespace OfficeExportWizardAddin
                             case PowerPoint.PpNumberedBulletStyle.ppBulletAlphaLCPeriod:
                             case PowerPoint.PpNumberedBulletStyle.ppBulletAlphaLCParenBoth:
                             case PowerPoint.PpNumberedBulletStyle.ppBulletAlphaLCParenRight:
-                                ts.ListItemStyle = TextStyle.ListStyle.LCAlpha;
+                                ts.ListItemStyle = TextStyle.ListStyle.LowerAlpha;
                                 break;
                             case PowerPoint.PpNumberedBulletStyle.ppBulletAlphaUCPeriod:
                             case PowerPoint.PpNumberedBulletStyle.ppBulletAlphaUCParenBoth:
                             case PowerPoint.PpNumberedBulletStyle.ppBulletAlphaUCParenRight:
-                                ts.ListItemStyle = TextStyle.ListStyle.UCAlpha;
+                                ts.ListItemStyle = TextStyle.ListStyle.UpperAlpha;
                                 break;
                             case PowerPoint.PpNumberedBulletStyle.ppBulletArabicParenRight:
                             case PowerPoint.PpNumberedBulletStyle.ppBulletArabicPeriod:
@@ -538,20 +538,20 @@ namespace OfficeExportWizardAddin
                             case PowerPoint.PpNumberedBulletStyle.ppBulletArabicAbjadDash:
                             case PowerPoint.PpNumberedBulletStyle.ppBulletArabicDBPlain:
                             case PowerPoint.PpNumberedBulletStyle.ppBulletArabicDBPeriod:
-                                ts.ListItemStyle = TextStyle.ListStyle.Arabic;
+                                ts.ListItemStyle = TextStyle.ListStyle.Decimal;
                                 break;
                             case PowerPoint.PpNumberedBulletStyle.ppBulletRomanLCParenBoth:
                             case PowerPoint.PpNumberedBulletStyle.ppBulletRomanLCParenRight:
                             case PowerPoint.PpNumberedBulletStyle.ppBulletRomanLCPeriod:
-                                ts.ListItemStyle = TextStyle.ListStyle.LCRoman;
+                                ts.ListItemStyle = TextStyle.ListStyle.LowerRoman;
                                 break;
                             case PowerPoint.PpNumberedBulletStyle.ppBulletRomanUCPeriod:
                             case PowerPoint.PpNumberedBulletStyle.ppBulletRomanUCParenBoth:
                             case PowerPoint.PpNumberedBulletStyle.ppBulletRomanUCParenRight:
-                                ts.ListItemStyle = TextStyle.ListStyle.UCRoman;
+                                ts.ListItemStyle = TextStyle.ListStyle.UpperRoman;
                                 break;
                             default:
-                                ts.ListItemStyle = TextStyle.ListStyle.Arabic;
+                                ts.ListItemStyle = TextStyle.ListStyle.Decimal;
                                 break;
                         }
                         lb.AddItemNumbered(op, ts, tr1.IndentLevel, tr1.ParagraphFormat.Bullet.Number);
@@ -623,6 +623,7 @@ namespace OfficeExportWizardAddin
                     break;
 
                 oslide = new Slide(wizard.TheDocument, slide_count);
+                oslide.Layout = MsoLayout2OewLayout(slide.Layout);
 
                 if (slide.Shapes.HasTitle == Office.MsoTriState.msoTrue
                     && slide.Shapes.Title.HasTextFrame == Office.MsoTriState.msoTrue
@@ -838,7 +839,6 @@ namespace OfficeExportWizardAddin
                 } // foreach notes
 
                 // set the layout appropriately
-                oslide.Layout = MsoLayout2OewLayout(slide.Layout);
 
                 // add the slide to the document
                 Presentation presentation = wizard.TheDocument as Presentation;
@@ -857,9 +857,9 @@ namespace OfficeExportWizardAddin
         private static TextStyle.TextEffectStatus Int2OewTriState(int i)
         {
             if (i == 0)
-                return TextStyle.TextEffectStatus.No;
+                return TextStyle.TextEffectStatus.Off;
             else
-                return TextStyle.TextEffectStatus.Yes;
+                return TextStyle.TextEffectStatus.On;
         }
 
         private static void WordProgressListener(object obj, int count)
@@ -934,7 +934,7 @@ namespace OfficeExportWizardAddin
         static internal WordWizard NewWordWizard(Word.Application appObj, object addinInst)
         {
             // initial image number
-            int picCount = 0;
+            int picCount = 1;
             bool imagesSkipped = false;
 
             // create a reference to the parent of the new image
@@ -987,7 +987,20 @@ namespace OfficeExportWizardAddin
             // build document content
             WordDocument wordDocument = wizard.TheDocument as WordDocument;
             theParser = new RtfParser(wordDocument);
+            // show the progress while the RTF is parsed; its Cancel stops the wizard
+            WordStartupDialog startup = new WordStartupDialog(appObj, wordDocument, wizard, listOfSteps, appWrapper);
+            startup.Show();
+            theParser.RegisterListeners(new RtfProgressListener(WordProgressListener), startup, new RtfIsParseCancelled(WordParseCancelled), startup);
             theParser.Parse(rtfString, wordDocument);
+            theParser.RegisterListeners(null, null, null, null);
+            if (startup.Cancelled)
+            {
+                startup.Close();
+                WordUnsetShapeSerials(appObj.ActiveDocument);
+                wizard.Dispose();
+                return null;
+            }
+            startup.Close();
 
             OfficeShapeWrapper shapeWrapper;
             OfficeChartWrapper chartWrapper;
@@ -1528,7 +1541,7 @@ namespace OfficeExportWizardAddin
 
                                         if (textcharacters != null && textcharacters.Count > 0)
                                         {
-                                            OfficeParts theTextFrame = new Paragraph(wizard.TheDocument,
+                                            OfficePart theTextFrame = new Paragraph(wizard.TheDocument,
                                                 textcharacters.Text);
 
                                             // Add the part

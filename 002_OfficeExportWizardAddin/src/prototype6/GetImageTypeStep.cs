@@ -3,9 +3,9 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using TSWizards;
-using FENRAVIK.IO;
-using FENRAVIK.IO.Exceptions;
-using OfficeDocument;
+using WPW.IO;
+using WPW.IO.Exceptions;
+using OfficeExportWizardAddin;
 
 namespace OfficeExportWizardAddin
 {
@@ -231,7 +231,7 @@ namespace OfficeExportWizardAddin
 						ChartRadioButton.Checked = true;
 					}
 				}
-				if (OfficePart is OfficeDocument.Chart) 
+				if (OfficePart is Chart) 
 				{
 					ChartRadioButton.Checked = true;
 				}
@@ -255,13 +255,13 @@ namespace OfficeExportWizardAddin
 				_oldSelection = _currentSelection;
 				DecorativeImage decorativeImageOfPart = new DecorativeImage(
 					OfficePart.Parent);
-				decorativeImageOfPart.PathName = ((OfficeDocument.Image)OfficePart).PathName;
+				decorativeImageOfPart.PathName = ((Image)OfficePart).PathName;
 				decorativeImageOfPart.PositionDescription =
-					((OfficeDocument.Image)OfficePart).PositionDescription;
+					((Image)OfficePart).PositionDescription;
 				decorativeImageOfPart.LayoutRegion = 
-					((OfficeDocument.Image)OfficePart).LayoutRegion;
+					((Image)OfficePart).LayoutRegion;
 				decorativeImageOfPart.TextFrame = 
-					((OfficeDocument.Image)OfficePart).TextFrame;
+					((Image)OfficePart).TextFrame;
 				decorativeImageOfPart.UseTextFrame = true;
 
 				OfficeParts parentPart = decorativeImageOfPart.Parent as OfficeParts;
@@ -283,13 +283,13 @@ namespace OfficeExportWizardAddin
 				ImageShortDescriptionStep shortDescriptionStep = new ImageShortDescriptionStep();
 				DecorativeImage decorativeImageOfPart = new DecorativeImage(
 					OfficePart.Parent);
-				decorativeImageOfPart.PathName = ((OfficeDocument.Image)OfficePart).PathName;
+				decorativeImageOfPart.PathName = ((Image)OfficePart).PathName;
 				decorativeImageOfPart.PositionDescription = 
-					((OfficeDocument.Image)OfficePart).PositionDescription;
+					((Image)OfficePart).PositionDescription;
 				decorativeImageOfPart.LayoutRegion = 
-					((OfficeDocument.Image)OfficePart).LayoutRegion;
+					((Image)OfficePart).LayoutRegion;
 				decorativeImageOfPart.TextFrame = 
-					((OfficeDocument.Image)OfficePart).TextFrame;
+					((Image)OfficePart).TextFrame;
 				decorativeImageOfPart.UseTextFrame = false;
 				OfficeParts parentPart = decorativeImageOfPart.Parent as OfficeParts;
 				if (parentPart != null) {
@@ -312,13 +312,13 @@ namespace OfficeExportWizardAddin
 			} else if (DecorativeImageNoDescRadioButton.Checked) {
 				_oldSelection = _currentSelection;
 				DecorativeImage decorativeImageOfPart = new DecorativeImage(OfficePart.Parent, "");
-				decorativeImageOfPart.PathName = ((OfficeDocument.Image)OfficePart).PathName;
+				decorativeImageOfPart.PathName = ((Image)OfficePart).PathName;
 				decorativeImageOfPart.PositionDescription = 
-					((OfficeDocument.Image)OfficePart).PositionDescription;
+					((Image)OfficePart).PositionDescription;
 				decorativeImageOfPart.LayoutRegion = 
-					((OfficeDocument.Image)OfficePart).LayoutRegion;
+					((Image)OfficePart).LayoutRegion;
 				decorativeImageOfPart.TextFrame = 
-					((OfficeDocument.Image)OfficePart).TextFrame;
+					((Image)OfficePart).TextFrame;
 				decorativeImageOfPart.UseTextFrame = false;
 				OfficeParts parentPart = decorativeImageOfPart.Parent as OfficeParts;
 				if (parentPart != null) {
@@ -338,13 +338,13 @@ namespace OfficeExportWizardAddin
 				ImageLongDescriptionStep longDescriptionStep = new ImageLongDescriptionStep();
 				InformativeImage informativeImageOfPart = new InformativeImage(
 					OfficePart.Parent);
-				informativeImageOfPart.PathName = ((OfficeDocument.Image)OfficePart).PathName;
+				informativeImageOfPart.PathName = ((Image)OfficePart).PathName;
 				informativeImageOfPart.PositionDescription =
-					((OfficeDocument.Image)OfficePart).PositionDescription;
+					((Image)OfficePart).PositionDescription;
 				informativeImageOfPart.LayoutRegion = 
-					((OfficeDocument.Image) OfficePart).LayoutRegion;
+					((Image) OfficePart).LayoutRegion;
 				informativeImageOfPart.TextFrame = 
-					((OfficeDocument.Image)OfficePart).TextFrame;
+					((Image)OfficePart).TextFrame;
 				informativeImageOfPart.UseTextFrame = false;
 				OfficeParts parentPart = informativeImageOfPart.Parent as OfficeParts;
 				if (parentPart != null) {
@@ -464,9 +464,10 @@ namespace OfficeExportWizardAddin
 							chartOfPart.Summary = parser.LongDesc;
 						}
 
-						chartOfPart.PathName = ((OfficeDocument.Image)OfficePart).PathName;
-						chartOfPart.PositionDescription = ((OfficeDocument.Image)OfficePart).PositionDescription;
-						chartOfPart.TextFrame = ((OfficeDocument.Image)OfficePart).TextFrame;
+						chartOfPart.PathName = ((Image)OfficePart).PathName;
+						chartOfPart.PositionDescription = ((Image)OfficePart).PositionDescription;
+						chartOfPart.LayoutRegion = ((Image)OfficePart).LayoutRegion;
+						chartOfPart.TextFrame = ((Image)OfficePart).TextFrame;
 						chartOfPart.UseTextFrame = false;
 						OfficePart = chartOfPart;
 						chartDescriptionStep.OfficePart = OfficePart;

@@ -105,6 +105,7 @@ namespace OfficeExportWizardAddin {
                 } else {
                     ret = ret + "Long Description: " + (LongDesc == null ? "" : LongDesc) + " " + Environment.NewLine;
                     ret = ret + "Manual Chart Data: " + Environment.NewLine + TheChart.ToWebText() + " " + Environment.NewLine;
+                    ret += ImageSerial == null ? "" : "Image Serial: " + ImageSerial + " " + Environment.NewLine;
                 }
             }
 

@@ -13,16 +13,18 @@ namespace OfficeExportWizardAddin
 	{
 		Stack st = null;
 		OfficeParts _theLists = null;
+		TextStyle _listStyle = null; // the style of the lists themselves
 
-		public ListBuilder (OfficeComponent parent)
+		public ListBuilder (OfficeComponent parent, TextStyle listStyle)
 		{
+			_listStyle = listStyle;
 			st = new Stack ();
 			_theLists = new OfficeParts (parent);
 		}
 
 		public OfficeParts TheLists { get { return _theLists; }}
 
-		private void AddItem (OfficePart body, string style, int desiredLevel, int itemNum, Type listType)
+		private void AddItem (OfficePart body, TextStyle style, int desiredLevel, int itemNum, Type listType)
 		{
 			List list = null;
 			
@@ -53,6 +55,7 @@ namespace OfficeExportWizardAddin
 						List newList = (List)listType
 							.GetConstructor (new Type[] {Type.GetType("OfficeExportWizardAddin.OfficeComponent, OfficeDocument")})
 							.Invoke(new object[] {list});
+						newList.PartStyle = _listStyle;
 						// add the new list to the list hierarchy
 						list.Add ((OfficePart)newList);
 						// push new list onto the stack
@@ -69,6 +72,7 @@ namespace OfficeExportWizardAddin
 						list = (List)listType
 							     .GetConstructor (new Type[] {Type.GetType("OfficeExportWizardAddin.OfficeComponent, OfficeDocument")})
 							     .Invoke(new object[] {TheLists});
+						list.PartStyle = _listStyle;
 					}
 					catch (Exception e)
 					{
@@ -93,12 +97,12 @@ namespace OfficeExportWizardAddin
 			item.Content.Parent = item;
 			list.ListItems.Add ((OfficePart)item);
 			
-			item.Style = (style == null ? "" : style);
+			item.PartStyle = style;
 
 			item.ItemNumber = itemNum;
 		}
 
-		public void AddItemBulleted (OfficePart body, string style, int desiredLevel)
+		public void AddItemBulleted (OfficePart body, TextStyle style, int desiredLevel)
 		{
 			if (!body.IsEmpty())
 			{
@@ -107,7 +111,7 @@ namespace OfficeExportWizardAddin
 			}
 		}
 
-		public void AddItemNumbered (OfficePart body, string style, int desiredLevel, int num)
+		public void AddItemNumbered (OfficePart body, TextStyle style, int desiredLevel, int num)
 		{
 			if (!body.IsEmpty())
 			{

@@ -56,5 +56,14 @@ namespace OfficeExportWizardAddin
 			// set up for the next cell construction
 			_nextCell = null;
 		}
+
+		/// <summary>
+		/// The same, for a header cell of its row or its column
+		/// </summary>
+		public void AddCell (OfficePart body, int rowspan, int colspan, TableData.HeaderType headerType)
+		{
+			NextCell().Header = headerType;
+			AddCell(body, rowspan, colspan);
+		}
 	}
 }

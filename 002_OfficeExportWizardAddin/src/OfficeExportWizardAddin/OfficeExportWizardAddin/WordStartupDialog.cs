@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
+using WPW.UI.Doodads;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace OfficeExportWizardAddin
 {
@@ -12,7 +14,7 @@ namespace OfficeExportWizardAddin
 	/// </summary>
 	public class WordStartupDialog : ProgressDialog
 	{
-		public WordStartupDialog (Word.Application appObj, WordDocument doc, WordWizard wiz, ArrayList listOfSteps, WordAppWrapper appWrapper)
+		internal WordStartupDialog (Word.Application appObj, WordDocument doc, WordWizard wiz, ArrayList listOfSteps, WordAppWrapper appWrapper)
 			: base ()
 		{
 			InitializeComponent ();

@@ -1,4 +1,6 @@
 using System;
+using Excel = Microsoft.Office.Interop.Excel;
+using Office = Microsoft.Office.Core;
 
 namespace OfficeExportWizardAddin
 {

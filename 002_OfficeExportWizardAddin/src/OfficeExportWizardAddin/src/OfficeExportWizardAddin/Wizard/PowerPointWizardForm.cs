@@ -1,3 +1,5 @@
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+
 namespace OfficeExportWizardAddin
 {
     class PowerPointWizard : OfficeExportBaseWizard

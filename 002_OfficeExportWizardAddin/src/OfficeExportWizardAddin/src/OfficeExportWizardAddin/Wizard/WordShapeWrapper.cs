@@ -1,4 +1,6 @@
 using System;
+using Office = Microsoft.Office.Core;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace OfficeExportWizardAddin
 {

@@ -287,6 +287,7 @@ namespace OfficeExportWizardAddin
 					foreach ( PowerPoint.Slide slide in appwrapper.ActivePowerPointDocument.PowerPointDocumentObject.Slides )
 					{
 						currslide++;
+						if (currslide > wizard.TheDocument.Count) break;	// the slides the wizard took (an unregistered copy takes five)
 						
 						if (!((OfficeExportBaseWizard) Wizard).Config.IncludeReviewNotes)
 							foreach ( PowerPoint.Shape shape in slide.Shapes )
@@ -400,7 +401,7 @@ namespace OfficeExportWizardAddin
 
 							args = new XsltArgumentList();
 							string	imageloc = "";
-							GraphicOutputFormat biggestgraphicformat = new GraphicOutputFormat( "", null, "", 0, 0 );
+							GraphicOutputFormat biggestgraphicformat = new GraphicOutputFormat( "", Transforms.ProcessedToImage, "", 0, 0 );
 							foreach ( OutputFormat graphicoutfmt in wizard.Config.OutputFormats )
 							{
 								GraphicOutputFormat g = graphicoutfmt as GraphicOutputFormat;
