@@ -390,10 +390,10 @@
 		</li>
 	</xsl:template>
 
-	<!-- tables: header cells (HeaderType Row: in the header row; Column: in the header column) -->
+	<!-- tables (rows with no cells left out): header cells (HeaderType Row: in the header row; Column: in the header column) -->
 	<xsl:template match="Table">
 		<table><xsl:call-template name="class"/>
-			<xsl:apply-templates select="BodyRows/TableRow[not($IncludeIndices != 'true' and /Spreadsheet and position() = 1 and not(RowData/TableData[not(@HeaderType = 'Row')]))]"/>
+			<xsl:apply-templates select="BodyRows/TableRow[RowData/*][not($IncludeIndices != 'true' and /Spreadsheet and position() = 1 and not(RowData/TableData[not(@HeaderType = 'Row')]))]"/>
 		</table>
 	</xsl:template>
 	<xsl:template match="TableRow">

@@ -153,12 +153,13 @@ namespace OfficeExportWizardAddin.Tests
 			Assert.True(Field<NumericUpDown>(description, "CategoriesUpDown").Enabled);
 			Field<TextBox>(description, "CaptionTextBox").Text = "Rainfall";
 			Field<TextBox>(description, "SummaryTextBox").Text = "Wetter in February.";
-			Field<NumericUpDown>(description, "CategoriesUpDown").Value = 2;
-			Field<NumericUpDown>(description, "SeriesUpDown").Value = 1;
+			Field<NumericUpDown>(description, "CategoriesUpDown").Text = "2";	// typed, not yet taken into Value
+			Field<NumericUpDown>(description, "SeriesUpDown").Text = "1";
 			wizard.Next();
 
 			DataGridView categories = Field<DataGridView>(Assert.IsType<ImageChartCategoriesStep>(wizard.CurrentStep), "NamesGrid");
 			Assert.Equal(2, categories.Rows.Count);
+			Assert.False(categories.Columns["Name"].ReadOnly);
 			categories.Rows[0].Cells["Name"].Value = "January";
 			categories.Rows[0].Cells["Abbr"].Value = "Jan";
 			categories.Rows[1].Cells["Name"].Value = "February";

@@ -21,7 +21,7 @@ namespace OfficeExportWizardAddin
 		/// <summary>
 		/// The names and abbreviations shown in the grid (NameAndAbbr).
 		/// </summary>
-		private ArrayList _names = new ArrayList();
+		private BindingList<NameAndAbbr> _names = new BindingList<NameAndAbbr>();	// a binding list keeps the grid editable
 
 		/// <summary>
 		/// Construct the Image Chart Categories Step.
@@ -101,7 +101,7 @@ namespace OfficeExportWizardAddin
 		private void ImageChartCategoriesStep_ShowStep(object sender, System.EventArgs e)
 		{
 			// the chart's counts may have changed in the description step: start from the part
-			_names = new ArrayList();
+			_names = new BindingList<NameAndAbbr>();
 			foreach (DataItem item in NamedItems((Chart)OfficePart))
 				_names.Add(new NameAndAbbr(item.ToString(), item.abbr));
 			NamesGrid.DataSource = null;
@@ -115,7 +115,7 @@ namespace OfficeExportWizardAddin
 			IList items = NamedItems(chart);
 			for (int i = 0; i < items.Count && i < _names.Count; i++)
 			{
-				NameAndAbbr name = (NameAndAbbr)_names[i];
+				NameAndAbbr name = _names[i];
 				((DataItem)items[i]).Content = name.Name == null ? "" : name.Name.Trim();
 				((DataItem)items[i]).abbr = name.Abbr == null ? "" : name.Abbr.Trim();
 			}

@@ -216,10 +216,19 @@ namespace OfficeExportWizardAddin
 			chart.Summary = SummaryTextBox.Text.Trim();
 			if (_dimensionControlsEnabled)
 			{
-				chart.CategoryCount = (int)CategoriesUpDown.Value;
-				chart.SeriesCount = (int)SeriesUpDown.Value;
+				chart.CategoryCount = TypedCount(CategoriesUpDown);
+				chart.SeriesCount = TypedCount(SeriesUpDown);
 			}
 			WriteAlternativeText(ShapeWrapper, chart, _dimensionControlsEnabled);
+		}
+
+		// the number typed in the box (Mono takes typed text into Value only once the box loses focus)
+		private static int TypedCount(NumericUpDown box)
+		{
+			decimal typed;
+			if (!decimal.TryParse(box.Text, out typed))
+				return (int)box.Value;
+			return (int)Math.Max(box.Minimum, Math.Min(box.Maximum, typed));
 		}
 	}
 }
