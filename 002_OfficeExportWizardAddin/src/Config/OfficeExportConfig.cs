@@ -16,7 +16,7 @@ namespace OfficeExportWizardAddin
 		/// </summary>
 		internal const string RegistryPath = @"Software\Evronia\AccessibleWebPublishingWizard";
 
-		// Evronia's public key: a registration key is Evronia's signature of the registered name.
+		// the public key registration keys are checked against: a key is a signature of the registered name, made with a private key this code never holds
 		private const string RegistrationPublicKey = "<RSAKeyValue><Modulus>2YlfdsKDBPSFQsQRqdj0aiTU8PQvhxVPr9hbTA7ZxyOSP0Y12R1/nmitjTvH60BXOHlJ9Wl6+kh7WVXaD+Q1em68jhMZMbhQLTTyK0zgy1ldEhPxVv5+YSnzpl0RCSyLxnUKIvxVslfLrc4XG6DKbRFNJE9RgWvZ7+7kyhlXk/s=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
 
 		private OutputFormatCollection _outputFormats = new OutputFormatCollection();
