@@ -464,30 +464,16 @@ namespace Microsoft.Office.Interop.Excel
 		}
 	}
 
-	public class ChartObjects : IEnumerable
+	public class ChartObjects : ItemList<ChartObject>
 	{
-		private List<ChartObject> _items;
-
 		internal ChartObjects(List<ChartObject> items)
+			: base(items)
 		{
-			_items = items;
-		}
-
-		public int Count
-		{
-			get { return _items.Count; }
 		}
 
 		public ChartObject Item(object Index)
 		{
-			if (Index is string)
-				return _items.Find(delegate(ChartObject co) { return co.Name == (string)Index; });
-			return _items[Convert.ToInt32(Index) - 1];
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return _items.GetEnumerator();
+			return ItemByNameOrNumber(Index, delegate(ChartObject co) { return co.Name; });
 		}
 	}
 
@@ -596,30 +582,16 @@ namespace Microsoft.Office.Interop.Excel
 		}
 	}
 
-	public class SeriesCollection : IEnumerable
+	public class SeriesCollection : ItemList<Series>
 	{
-		private List<Series> _items;
-
 		internal SeriesCollection(List<Series> items)
+			: base(items)
 		{
-			_items = items;
-		}
-
-		public int Count
-		{
-			get { return _items.Count; }
 		}
 
 		public Series Item(object Index)
 		{
-			if (Index is string)
-				return _items.Find(delegate(Series s) { return s.Name == (string)Index; });
-			return _items[Convert.ToInt32(Index) - 1];
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return _items.GetEnumerator();
+			return ItemByNameOrNumber(Index, delegate(Series s) { return s.Name; });
 		}
 	}
 
@@ -672,30 +644,16 @@ namespace Microsoft.Office.Interop.Excel
 		}
 	}
 
-	public class Shapes : IEnumerable
+	public class Shapes : ItemList<Shape>
 	{
-		private List<Shape> _items;
-
 		internal Shapes(List<Shape> items)
+			: base(items)
 		{
-			_items = items;
-		}
-
-		public int Count
-		{
-			get { return _items.Count; }
 		}
 
 		public Shape Item(object Index)
 		{
-			if (Index is string)
-				return _items.Find(delegate(Shape s) { return s.Name == (string)Index; });
-			return _items[Convert.ToInt32(Index) - 1];
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return _items.GetEnumerator();
+			return ItemByNameOrNumber(Index, delegate(Shape s) { return s.Name; });
 		}
 	}
 

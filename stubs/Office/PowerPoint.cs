@@ -236,28 +236,16 @@ namespace Microsoft.Office.Interop.PowerPoint
 		}
 	}
 
-	public class TextStyles : IEnumerable
+	public class TextStyles : ItemList<TextStyle>
 	{
-		private List<TextStyle> _items;
-
 		internal TextStyles(List<TextStyle> items)
+			: base(items)
 		{
-			_items = items;
 		}
 
 		public TextStyle Item(PpTextStyleType Type)
 		{
 			return _items.Find(delegate(TextStyle ts) { return ts.Type == Type; });
-		}
-
-		public int Count
-		{
-			get { return _items.Count; }
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return _items.GetEnumerator();
 		}
 	}
 
@@ -276,23 +264,11 @@ namespace Microsoft.Office.Interop.PowerPoint
 		}
 	}
 
-	public class TextStyleLevels : IEnumerable
+	public class TextStyleLevels : ItemList<TextStyleLevel>
 	{
-		private List<TextStyleLevel> _items;
-
 		internal TextStyleLevels(List<TextStyleLevel> items)
+			: base(items)
 		{
-			_items = items;
-		}
-
-		public int Count
-		{
-			get { return _items.Count; }
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return _items.GetEnumerator();
 		}
 	}
 
@@ -357,49 +333,25 @@ namespace Microsoft.Office.Interop.PowerPoint
 		}
 	}
 
-	public class Slides : IEnumerable
+	public class Slides : ItemList<Slide>
 	{
-		private List<Slide> _items;
-
 		internal Slides(List<Slide> items)
+			: base(items)
 		{
-			_items = items;
-		}
-
-		public int Count
-		{
-			get { return _items.Count; }
 		}
 
 		public Slide Item(object Index)
 		{
 			return _items[Convert.ToInt32(Index) - 1];
 		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return _items.GetEnumerator();
-		}
 	}
 
 	/// <summary>Some slides; a slide's NotesPage is one, holding its notes page.</summary>
-	public class SlideRange : IEnumerable
+	public class SlideRange : ItemList<Slide>
 	{
-		private List<Slide> _items;
-
 		internal SlideRange(List<Slide> items)
+			: base(items)
 		{
-			_items = items;
-		}
-
-		public int Count
-		{
-			get { return _items.Count; }
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return _items.GetEnumerator();
 		}
 	}
 
@@ -531,25 +483,16 @@ namespace Microsoft.Office.Interop.PowerPoint
 		}
 	}
 
-	public class Shapes : IEnumerable
+	public class Shapes : ItemList<Shape>
 	{
-		private List<Shape> _items;
-
 		internal Shapes(List<Shape> items)
+			: base(items)
 		{
-			_items = items;
-		}
-
-		public int Count
-		{
-			get { return _items.Count; }
 		}
 
 		public Shape Item(object Index)
 		{
-			if (Index is string)
-				return _items.Find(delegate(Shape s) { return s.Name == (string)Index; });
-			return _items[Convert.ToInt32(Index) - 1];
+			return ItemByNameOrNumber(Index, delegate(Shape s) { return s.Name; });
 		}
 
 		/// <summary>msoTrue when the slide has a Title or CenterTitle placeholder.</summary>
@@ -567,35 +510,18 @@ namespace Microsoft.Office.Interop.PowerPoint
 		{
 			get { return new Placeholders(_items.FindAll(delegate(Shape s) { return s.Placeholder != null; })); }
 		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return _items.GetEnumerator();
-		}
 	}
 
-	public class Placeholders : IEnumerable
+	public class Placeholders : ItemList<Shape>
 	{
-		private List<Shape> _items;
-
 		internal Placeholders(List<Shape> items)
+			: base(items)
 		{
-			_items = items;
-		}
-
-		public int Count
-		{
-			get { return _items.Count; }
 		}
 
 		public Shape Item(int Index)
 		{
 			return _items[Index - 1];
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return _items.GetEnumerator();
 		}
 	}
 

@@ -4,6 +4,7 @@
 // clipboard hands back in-process), and the plain drawings of charts and text that stand in for Office's rendering.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -13,6 +14,37 @@ using System.Xml.Serialization;
 
 namespace OfficeStandIn
 {
+	/// <summary>
+	/// Base of the PowerPoint and Excel stand-ins' collections: a list read with Count, foreach and Item.
+	/// </summary>
+	public abstract class ItemList<T> : IEnumerable
+	{
+		protected List<T> _items;
+
+		protected ItemList(List<T> items)
+		{
+			_items = items;
+		}
+
+		public int Count
+		{
+			get { return _items.Count; }
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return _items.GetEnumerator();
+		}
+
+		// Item(Index): by name when Index is a string, else by its 1-based number
+		protected T ItemByNameOrNumber(object Index, Converter<T, string> nameOf)
+		{
+			if (Index is string)
+				return _items.Find(delegate(T item) { return nameOf(item) == (string)Index; });
+			return _items[Convert.ToInt32(Index) - 1];
+		}
+	}
+
 	internal static class XmlOfficeFile
 	{
 		internal static T Load<T>(string path)
