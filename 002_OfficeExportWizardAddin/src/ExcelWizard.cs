@@ -5,7 +5,6 @@ using System.Drawing;
 
 using WPW.IO;
 using WPW.IO.Exceptions;
-using WPW.UI.Controls.Dialogs;
 using WPW.UI.Doodads;
 
 using Extensibility;

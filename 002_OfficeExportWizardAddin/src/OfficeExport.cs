@@ -6,7 +6,6 @@ using System.Reflection.Emit;
 
 using WPW.IO;
 using WPW.IO.Exceptions;
-using WPW.UI.Controls.Dialogs;
 using WPW.UI.Doodads;
 
 using Extensibility;

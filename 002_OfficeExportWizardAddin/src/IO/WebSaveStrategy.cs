@@ -8,7 +8,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Windows.Forms;
 using WPW.IO.Exceptions;
-using WPW.UI.Controls.Dialogs;
 
 namespace WPW.IO
 {
@@ -22,17 +21,14 @@ namespace WPW.IO
 		private const string BeginCertificate = "-----BEGIN CERTIFICATE-----";
 		private const string EndCertificate = "-----END CERTIFICATE-----";
 
-		private Control _owner;
 		private string _sslDirectory;
 		private string _folderURL;						// the location, ending in '/'
 		private string _topPage;						// the first page put: the intro index
 		private ArrayList _folders = new ArrayList();	// URLs of the folders made
 		private ArrayList _trusted = new ArrayList();	// hashes of the certificates in the SSL directory
-		private NetworkCredential _credentials;
 
 		public WebSaveStrategy(Control owner, string sslDirectory)
 		{
-			_owner = owner;
 			_sslDirectory = sslDirectory;
 		}
 
@@ -115,64 +111,41 @@ namespace WPW.IO
 			_folders.Add(url);
 		}
 
-		// One request; asks for a user name and password when the server wants them. Returns the status.
+		// One request. Returns the status.
 		private int Send(string method, string url, byte[] data, out string answer)
 		{
-			while (true)
+			HttpWebResponse response;
+			try
 			{
-				HttpWebResponse response;
-				try
+				HttpWebRequest request = (HttpWebRequest) WebRequest.Create(url);
+				request.Method = method;
+				request.AllowAutoRedirect = false;
+				request.ServerCertificateValidationCallback = CheckCertificate;
+				if (data != null)
 				{
-					HttpWebRequest request = (HttpWebRequest) WebRequest.Create(url);
-					request.Method = method;
-					request.AllowAutoRedirect = false;
-					request.Credentials = _credentials;
-					request.PreAuthenticate = true;
-					request.ServerCertificateValidationCallback = CheckCertificate;
-					if (data != null)
-					{
-						request.ContentLength = data.Length;
-						using (Stream s = request.GetRequestStream())
-							s.Write(data, 0, data.Length);
-					}
-					response = (HttpWebResponse) request.GetResponse();
+					request.ContentLength = data.Length;
+					using (Stream s = request.GetRequestStream())
+						s.Write(data, 0, data.Length);
 				}
-				catch (WebException e)
-				{
-					response = e.Response as HttpWebResponse;
-					if (response == null)
-						throw new SaveAbortedException("Could not " + method + " " + url + ":\n" + e.Message, Caption);
-				}
-
-				int status = (int) response.StatusCode;
-				answer = status + " " + response.StatusDescription;
-				response.Close();
-				if (status != 401)
-					return status;
-				AskCredentials(url);
+				response = (HttpWebResponse) request.GetResponse();
 			}
+			catch (WebException e)
+			{
+				response = e.Response as HttpWebResponse;
+				if (response == null)
+					throw new SaveAbortedException("Could not " + method + " " + url + ":\n" + e.Message, Caption);
+			}
+
+			int status = (int) response.StatusCode;
+			answer = status + " " + response.StatusDescription;
+			response.Close();
+			return status;
 		}
 
 		private void Check(int status, string method, string url, string answer)
 		{
 			if (status < 200 || status >= 300)
 				throw new SaveAbortedException("The server refused " + method + " " + url + ":\n" + answer, Caption);
-		}
-
-		private void AskCredentials(string url)
-		{
-			LoginDialog dialog = new LoginDialog();
-			dialog.Text = "Log in to " + new Uri(url).Authority;
-			try
-			{
-				if (dialog.ShowDialog(_owner) != DialogResult.OK)
-					throw new SaveCancelledNotification();
-				_credentials = new NetworkCredential(dialog.UserName, dialog.Password);
-			}
-			finally
-			{
-				dialog.Dispose();
-			}
 		}
 
 		// The certificates (DER or PEM) in the SSL directory.
