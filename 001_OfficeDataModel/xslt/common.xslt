@@ -366,7 +366,7 @@
 	<xsl:template match="Break" mode="text"><br/></xsl:template>
 	<xsl:template match="Anchor" mode="text"><a id="{@Name}"></a></xsl:template>
 
-	<!-- lists: a list nested in a list stands in an item of its own -->
+	<!-- lists: a list nested in a list stands in the item before it (in an item of its own when it comes first) -->
 	<xsl:template match="UnOrderedList">
 		<ul><xsl:call-template name="class"/><xsl:apply-templates select="ListItems/*" mode="item"/></ul>
 	</xsl:template>
@@ -374,7 +374,7 @@
 		<ol><xsl:call-template name="class"/><xsl:apply-templates select="ListItems/*" mode="item"/></ol>
 	</xsl:template>
 	<xsl:template match="*" mode="item">
-		<li class="sublist"><xsl:apply-templates select="."/></li>
+		<xsl:if test="not(preceding-sibling::ListItem)"><li class="sublist"><xsl:apply-templates select="."/></li></xsl:if>
 	</xsl:template>
 	<xsl:template match="ListItem" mode="item">
 		<li><xsl:call-template name="class"/>
@@ -387,6 +387,7 @@
 					<xsl:otherwise><xsl:apply-templates select="."/></xsl:otherwise>
 				</xsl:choose>
 			</xsl:for-each>
+			<xsl:apply-templates select="following-sibling::*[not(self::ListItem)][generate-id(preceding-sibling::ListItem[1]) = generate-id(current())]"/>
 		</li>
 	</xsl:template>
 

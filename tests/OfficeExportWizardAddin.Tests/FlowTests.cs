@@ -285,6 +285,7 @@ namespace OfficeExportWizardAddin.Tests
 			Assert.Contains("<caption>Chart 3</caption>", text);
 			Assert.Contains(">Tulips<", text);
 			Assert.Contains(">18</td>", text);
+			Assert.DoesNotContain("sublist", text);	// the nested table of contents stands in its item
 		}
 
 		[Fact]
@@ -300,12 +301,13 @@ namespace OfficeExportWizardAddin.Tests
 			Assert.Contains("Long words 1", text);
 			Assert.Contains("<caption>Chart 2</caption>", text);
 			Assert.Contains(">125</td>", text);
+			Assert.DoesNotContain("sublist", text);	// the sub-level stands in its item
 		}
 
 		[Fact]
 		public void WorkbookPublishedToDiskHasOneSheet()
 		{
-			string files = Publish(Build(Sample("workbook.xml")), "TextOnlyCheckBox", "TextMostlyCheckBox");
+			string files = Publish(Build(Sample("workbook.xml")), "TextOnlyCheckBox", "TextMostlyCheckBox", "OutlineCheckBox");
 			Assert.Equal(new[] { Path.Combine(files, "textonly", "sheet1.html") }, Directory.GetFiles(Path.Combine(files, "textonly"), "sheet*.html"));
 			string text = Read(Path.Combine(files, "textonly"));
 			Assert.Contains("Sales by region, 2024 (thousand euro)", text);

@@ -256,7 +256,7 @@ namespace OfficeExportWizardAddin.Tests
 			Assert.True(config.IncludeReviewNotes);
 			Assert.Equal("start.html", config.IndexFileName);
 			Assert.Equal("en", config.OutputLanguage);
-			Assert.Equal("#000000", config.ColorScheme.MainBgColor);
+			Assert.Equal("#000000", config.ColorScheme.HeaderBgColor);
 
 			// restoring the defaults forgets them
 			options.Restore();

@@ -18,7 +18,7 @@ namespace OfficeExportWizardAddin
 				"#FFFFFF", "#003366", "#FFFF99", "#FFFFFF", "#99AABB" }),
 			new ColorScheme("High Contrast", new string[] {
 				"#FFFFFF", "#000000", "#FFFF00", "#00FFFF", "#C0C0C0",
-				"#FFFFFF", "#000000", "#FFFF00", "#00FFFF", "#C0C0C0",
+				"#000000", "#FFFFFF", "#0000CC", "#990000", "#595959",
 				"#FFFFFF", "#000000", "#FFFF00", "#00FFFF", "#C0C0C0" }),
 			new ColorScheme("Black on White", new string[] {
 				"#000000", "#FFFFFF", "#0000EE", "#551A8B", "#767676",

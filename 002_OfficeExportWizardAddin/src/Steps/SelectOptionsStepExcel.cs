@@ -52,6 +52,11 @@ namespace OfficeExportWizardAddin {
 			this.HandoutCheckBox.Checked = false;
 			this.HandoutCheckBox.Enabled = false;
 			// 
+			// OutlineCheckBox
+			// 
+			this.OutlineCheckBox.Checked = false;
+			this.OutlineCheckBox.Enabled = false;
+			// 
 			// IndicesCheckBox
 			// 
 			this.IndicesCheckBox.Location = new System.Drawing.Point(296, 152);
@@ -78,7 +83,7 @@ namespace OfficeExportWizardAddin {
 		#endregion
 
 		override protected void ConfigureOutputFormats() {
-			GfxConstants.InitConstants(TextOnlyCheckBox.Checked, TextMostlyCheckBox.Checked, false, OutlineCheckBox.Checked, false, false, false, false, false);
+			GfxConstants.InitConstants(TextOnlyCheckBox.Checked, TextMostlyCheckBox.Checked, false, false, false, false, false, false, false);
 
 			OfficeExportConfig config = ((OfficeExportBaseWizard)Wizard).Config;
 			if (TextOnlyCheckBox.Checked) {
@@ -87,9 +92,6 @@ namespace OfficeExportWizardAddin {
 			if (TextMostlyCheckBox.Checked) {
 				config.OutputFormats.Add(GfxConstants.textMostly);
 			}
-			if (OutlineCheckBox.Checked) {
-				config.OutputFormats.Add(GfxConstants.outline);
-			}
 			// an XSLT parameter: "true" shows the indices, "" hides them
 			config.IncludeIndices = IndicesCheckBox.Checked ? "true" : "";
 		}
@@ -97,7 +99,6 @@ namespace OfficeExportWizardAddin {
 		private void LoadFromRegistry() {
 			TextOnlyCheckBox.Checked = ((int)key.GetValue("XlTextOnly", 1) == 1);
 			TextMostlyCheckBox.Checked = ((int)key.GetValue("XlTextMostly", 1) == 1);
-			OutlineCheckBox.Checked = ((int)key.GetValue("XlOutline", 0) == 1);
 			IndicesCheckBox.Checked = ((int)key.GetValue("XlIndices", 1) == 1);
 			DefaultFileNameBox.Text = key.GetValue("XlDefaultFileName", "index.html") as string;
 			LanguageBox.Text = cult_to_lang[key.GetValue("XlOutputLanguage", System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName) as string] as string;
@@ -107,7 +108,6 @@ namespace OfficeExportWizardAddin {
 		private void registry_button_Click(object sender, System.EventArgs e) {
 			key.SetValue("XlTextOnly", this.TextOnlyCheckBox.Checked ? 1 : 0);
 			key.SetValue("XlTextMostly", this.TextMostlyCheckBox.Checked ? 1 : 0);
-			key.SetValue("XlOutline", this.OutlineCheckBox.Checked ? 1 : 0);
 			key.SetValue("XlIndices", this.IndicesCheckBox.Checked ? 1 : 0);
 			key.SetValue("XlDefaultFileName", this.DefaultFileNameBox.Text);
 			key.SetValue("XlOutputLanguage", lang_to_cult[this.LanguageBox.Text] as string);
@@ -118,7 +118,6 @@ namespace OfficeExportWizardAddin {
 		private void RestoreDefaults_Click(object sender, System.EventArgs e) {
 			key.DeleteValue("XlTextOnly", false);
 			key.DeleteValue("XlTextMostly", false);
-			key.DeleteValue("XlOutline", false);
 			key.DeleteValue("XlIndices", false);
 			key.DeleteValue("XlDefaultFileName", false);
 			key.DeleteValue("XlOutputLanguage", false);
