@@ -41,6 +41,15 @@ namespace OfficeExportWizardAddin.Tests
 			DataItem item = chart.Serieses[1].DataItems[0];
 			Assert.Equal("33", item.ToString());
 			Assert.Equal(" " + chart.Categories[0].id + " " + chart.Serieses[1].Label.id, item.headers);
+
+			// a table with a column and a row more than the chart had
+			dt.Columns.Add("Category 2");
+			dt.Rows[0][3] = "Q3";
+			dt.Rows.Add("East", "5", "6", "7");
+			chart.LoadDataFromDataTable(dt);
+			Assert.Equal(3, chart.CategoryCount);
+			Assert.Equal("7", chart.Serieses[2].DataItems[2].ToString());
+			Assert.Equal("first quarter", chart.Categories[0].abbr);
 		}
 
 		[Fact]
@@ -62,6 +71,22 @@ namespace OfficeExportWizardAddin.Tests
 			Assert.Single(chart.Serieses);
 			Assert.Single(chart.Serieses[0].DataItems);
 			Assert.Equal("kept", chart.Serieses[0].DataItems[0].ToString());
+		}
+
+		[Fact]
+		public void BlankCellsAndItemsWithoutContentAreEmpty()
+		{
+			Chart chart = new Chart(null);
+			chart.Categories.Add(new StringDataItem(""));
+			Assert.True(chart.IsEmpty());
+			chart.Categories.Add(new StringDataItem("Q1"));
+			Assert.False(chart.IsEmpty());
+
+			UnOrderedList list = new UnOrderedList(null);
+			list.Add(new ListItem(list, 1));
+			Assert.True(list.IsEmpty());
+			list.Add(new ListItem(list, new Paragraph(null, "point")));
+			Assert.False(list.IsEmpty());
 		}
 
 		static TextStyle Sample(string name)
@@ -102,6 +127,11 @@ namespace OfficeExportWizardAddin.Tests
 			TextStyle a = Sample("a");
 			TextStyle b = new TextStyle(a, "b");
 			Assert.True(a.Difference(b, "none").IsZeroStyle);
+			Assert.Contains("background-color: #FFFF00;", b.ToString());
+			Assert.Contains("background-color: #FFFF00;", a.Difference(null, "c").ToString());
+			TextStyle none = null;
+			Assert.True(none == null);
+			Assert.False(none != null);
 
 			b.Bold = TextStyle.TextEffectStatus.Off;
 			b.FontSize = 10;

@@ -263,7 +263,7 @@ namespace OfficeExportWizardAddin
 			{
 				StringDataItem di = new StringDataItem( dt.Rows[0][i].ToString() ) ;
 				di.IsHeader = true;
-                di.abbr = oldCategories[i - 1].abbr;
+                di.abbr = i - 1 < oldCategories.Count ? oldCategories[i - 1].abbr : "";
 
 				Categories.Add( di );
 			}
@@ -279,7 +279,7 @@ namespace OfficeExportWizardAddin
 
                 StringDataItem headerdi = new StringDataItem(dt.Rows[i][0].ToString());
                 headerdi.IsHeader = true;
-                headerdi.abbr = oldSeries[i - 1].Label.abbr;
+                headerdi.abbr = i - 1 < oldSeries.Count ? oldSeries[i - 1].Label.abbr : "";
                 Series s = new Series(headerdi, 0);
 
                 // the rest of the items are data
@@ -287,7 +287,7 @@ namespace OfficeExportWizardAddin
 				{
 				    DataItem di = new StringDataItem( dt.Rows[i][j].ToString() );
                     di.headers += " " + Categories[j-1].id + " " + headerdi.id;
-                    di.abbr = oldSeries[i - 1].DataItems[j - 1].abbr;
+                    di.abbr = i - 1 < oldSeries.Count && j - 1 < oldSeries[i - 1].DataItems.Count ? oldSeries[i - 1].DataItems[j - 1].abbr : "";
                     
                     s.DataItems.Add(di);
 

@@ -176,7 +176,7 @@ namespace OfficeExportWizardAddin
 			if (((string)Content).Length > 0)
 				return false;
 
-			return false;
+			return true;
 		}
 	}
 

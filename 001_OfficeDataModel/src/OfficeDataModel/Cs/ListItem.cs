@@ -54,7 +54,7 @@ namespace OfficeExportWizardAddin
 
 		public override bool IsEmpty()
 		{
-			return _content.IsEmpty();
+			return _content == null || _content.IsEmpty();
 		}
 		
 

@@ -136,7 +136,7 @@ namespace OfficeExportWizardAddin
 		/// </summary>
 		public int Add(OfficePart p)
 		{
-			return this.PartCollection.Add(p);	// add element to collection
+			return base.Add(p);	// add element to collection; its parent becomes this slide
 		}
 
         public override bool IsEmpty()

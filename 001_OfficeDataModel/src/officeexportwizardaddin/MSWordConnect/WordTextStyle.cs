@@ -169,6 +169,7 @@ namespace OfficeExportWizardAddin
 			SubScript = orig.SubScript;
 			SuperScript = orig.SuperScript;
 			FontColor = (orig.FontColor == null) ? null : new WebColor(orig.FontColor);
+			BackgroundColor = (orig.BackgroundColor == null) ? null : new WebColor(orig.BackgroundColor);
 			FontName = orig.FontName;
 			FontSize = orig.FontSize;
 			GenericFontFamily = orig.GenericFontFamily;
@@ -449,6 +450,10 @@ namespace OfficeExportWizardAddin
 
 		public static bool operator == (TextStyle lhs, TextStyle rhs)
 		{
+			if (Object.ReferenceEquals(lhs, null) && Object.ReferenceEquals(rhs, null))
+			{
+				return true;
+			}
 			if (Object.ReferenceEquals(lhs, null) || Object.ReferenceEquals(rhs, null))
 			{
 				return false;
@@ -537,7 +542,7 @@ namespace OfficeExportWizardAddin
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode ();
+			return (FontName == null ? 0 : FontName.GetHashCode()) ^ FontSize ^ ((int)Bold << 8) ^ ((int)Italic << 12) ^ ((int)Align << 16) ^ ((int)ListItemStyle << 20);
 		}
 
 	}
