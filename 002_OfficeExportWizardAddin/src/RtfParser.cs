@@ -150,6 +150,7 @@ namespace OfficeExportWizardAddin
             skiprowend = true;
             ops = null;
             footer = null;
+            cellends = null;
 
             // Default character settings
 			rootstate["fs"] = "24";
@@ -667,6 +668,8 @@ namespace OfficeExportWizardAddin
 
                         if (oeons != null) oeons.Add(tb.TheTable);
                         tb = null;
+                        cellends = null;
+                        handlecmd("par", "", str, ref i);	// the paragraph that ended the table
                     }
                     // Inner Table Cut
                     // HACK: NOTE: DOES NOT HANDLE MERGES!
@@ -1274,12 +1277,12 @@ namespace OfficeExportWizardAddin
             while (char.IsNumber(str[i]))
                 dec += str[i++];
 
-            // Skip \' X skippable fillers
+            // Skip \' X skippable fillers, as many as \uc says (1 by default)
             // Newlines seem to be skippable fillers too!
-            int check = i;
+            int check = i, fillers = lookup("uc") == null ? 1 : int.Parse(lookup("uc"));
             while (true)
             {
-                if (str.Length - i >= 2 && str.Substring(i, 2) == "\\'") i += 4;
+                if (fillers > 0 && str.Length - i >= 2 && str.Substring(i, 2) == "\\'") { i += 4; fillers--; }
                 else if (str[i] == '\r' || str[i] == '\n') i++;
                 else break;
             }

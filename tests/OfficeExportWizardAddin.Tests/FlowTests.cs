@@ -21,6 +21,7 @@ namespace OfficeExportWizardAddin.Tests
 	{
 		private string _dir = Path.Combine(Path.GetTempPath(), "wpw-flow-" + Guid.NewGuid().ToString("N"));
 		private List<OfficeExportBaseWizard> _wizards = new List<OfficeExportBaseWizard>();
+		private bool _saveFailsOnce;
 
 		public FlowTests()
 		{
@@ -125,6 +126,7 @@ namespace OfficeExportWizardAddin.Tests
 			OfficeExportBaseWizard pp = Build(Sample("presentation.xml"));
 			Assert.Equal(5, pp.TheDocument.Count);
 			Assert.Equal(2, ImageSteps(pp));	// slide 4's picture, slide 5's chart; not slide 6's WordArt
+			Assert.NotNull(Build(Sample("presentation.xml")).TheDocument.GetStyle("hangingbullet"));	// a second run's lists have their style too
 
 			OfficeExportBaseWizard xl = Build(Sample("workbook.xml"));
 			Assert.Equal(1, xl.TheDocument.Count);
@@ -177,6 +179,25 @@ namespace OfficeExportWizardAddin.Tests
 			Assert.Equal(new[] { "June", "July", "August" }, Texts(chart.Categories));
 			Assert.Equal("Tulips", chart.Serieses[1].Label.ToString());
 			Assert.Equal(new[] { "8", "16", "18" }, Texts(chart.Serieses[1].DataItems));
+		}
+
+		[Fact]
+		public void TemplatesAreFoundBesideTheAddInWhenItIsShadowCopied()
+		{
+			AppDomainSetup setup = new AppDomainSetup();
+			setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
+			setup.ShadowCopyFiles = "true";
+			setup.CachePath = Path.Combine(_dir, "shadow");
+			AppDomain shadow = AppDomain.CreateDomain("shadow", null, setup);
+			shadow.DoCallBack(ProgramDirectoryIntoData);
+			string dir = (string)shadow.GetData("ProgramDirectory");
+			AppDomain.Unload(shadow);
+			Assert.True(File.Exists(Path.Combine(dir, "OfficeExport.css")), dir);
+		}
+
+		private static void ProgramDirectoryIntoData()
+		{
+			AppDomain.CurrentDomain.SetData("ProgramDirectory", OfficeExportConfig.ProgramDirectory);
 		}
 
 		private static string[] Texts(DataItemCollection items)
@@ -242,7 +263,21 @@ namespace OfficeExportWizardAddin.Tests
 				Next(w);
 			}
 			F<TextBox>(w.CurrentStep, "FileLocationTextBox").Text = Path.Combine(_dir, "Name.html");
+			Timer answer = new Timer();	// answers each message box (an error, "replace?") Yes
+			answer.Tick += delegate { foreach (Form f in new ArrayList(Application.OpenForms)) if (f.Modal) f.DialogResult = DialogResult.Yes; };
+			answer.Start();
+			if (_saveFailsOnce)
+			{
+				// an I/O error while saving: the wizard stays on the save step, ready to try again
+				string temp = w.Config.TemporaryWorkingDirectory.FullName;
+				Directory.Move(temp, temp + "-away");
+				F<Button>(w, "next").PerformClick();
+				Assert.IsType<SaveDocumentStep>(w.CurrentStep);
+				Assert.True(w.NextEnabled && w.BackEnabled);
+				Directory.Move(temp + "-away", temp);
+			}
 			Next(w);
+			answer.Dispose();
 
 			string files = Path.Combine(_dir, "Name_files");
 			Assert.True(File.Exists(Path.Combine(_dir, "Name.html")));
@@ -276,6 +311,7 @@ namespace OfficeExportWizardAddin.Tests
 		[Fact]
 		public void WordDocumentPublishedToDisk()
 		{
+			_saveFailsOnce = true;
 			string files = Publish(Build(Sample("garden.rtf")), "TextOnlyCheckBox", "TextMostlyCheckBox");
 			Assert.True(File.Exists(Path.Combine(files, "textonly", "document1.html")));
 			string text = Read(Path.Combine(files, "textonly"));

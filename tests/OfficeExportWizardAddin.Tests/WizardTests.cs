@@ -287,6 +287,28 @@ namespace OfficeExportWizardAddin.Tests
 		}
 
 		[Fact]
+		public void ParserSpansTheColumnsOfEachTableByItsOwnCells()
+		{
+			string table = @"\trowd \clwWidth2000 \cellx2000\clwWidth2000 \cellx4000
+\pard\plain \intbl A\cell B\cell \pard\plain \intbl {\trowd \clwWidth2000 \cellx2000\clwWidth2000 \cellx4000\row }
+\pard\plain Between.\par
+";
+			string rtf = @"{\rtf1\ansi\deff0{\fonttbl{\f0\fswiss\fcharset0 Arial;}}
+" + table + table.Replace("2000", "3000").Replace("4000", "6000") + "}";
+			WordDocument doc = new WordDocument(null);
+			new RtfParser(doc).Parse(rtf, doc);
+			Section section = (Section)doc[0];
+			Assert.Equal(4, section.Count);
+			Assert.Equal("Between.", section[1].ToString());	// the paragraph that ends a table is kept
+			Assert.Equal("Between.", section[3].ToString());
+			foreach (Table t in new OfficePart[] { section[0], section[2] })
+			{
+				Assert.Equal(2, t.BodyRows[0].RowData.Count);
+				Assert.Equal(1, t.BodyRows[0].RowData[1].ColSpan);
+			}
+		}
+
+		[Fact]
 		public void ParserReportsPercentAndStopsWhenCancelled()
 		{
 			string rtf = @"{\rtf1\ansi\deff0{\fonttbl{\f0\fswiss\fcharset0 Arial;}}

@@ -116,10 +116,10 @@ namespace OfficeExportWizardAddin
 			get { return _installationRegistered; }
 		}
 
-		/// <summary>Folder of the add-in's assembly (templates beside it).</summary>
+		/// <summary>Folder of the add-in's assembly (templates beside it; CodeBase: a shadow copy has none).</summary>
 		public static string ProgramDirectory
 		{
-			get { return Path.GetDirectoryName(typeof(OfficeExportConfig).Assembly.Location); }
+			get { return Path.GetDirectoryName(new System.Uri(typeof(OfficeExportConfig).Assembly.CodeBase).LocalPath); }
 		}
 
 		public static string SSLDirectory

@@ -25,6 +25,7 @@ namespace OfficeExportWizardAddin
                 throw new InvalidOperationException("The clipboard holds no picture.");
 
             Bitmap bitmap = new Bitmap(picture);
+            picture.Dispose();
             bitmap.Save(fileName, ImageFormat.Png);
 
             SavedImage savedImage = new SavedImage(fileName, bitmap);

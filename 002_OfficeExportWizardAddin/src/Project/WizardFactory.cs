@@ -436,7 +436,7 @@ namespace OfficeExportWizardAddin
         static private TextStyle indentStyle = null;
         static public void ExtractText(OfficeDocument doc, PowerPoint.TextFrame tf, OfficeParts targetOps)
         {
-            if (indentStyle == null)
+            if (indentStyle == null || doc.GetStyle(indentStyle.Name) == null)
             {
                 indentStyle = new TextStyle("hangingbullet");
                 indentStyle.FontSize = 1;

@@ -277,10 +277,13 @@ namespace OfficeExportWizardAddin
 								Directory.CreateDirectory(dirname);
 							
 							Bitmap	b = new Bitmap(gfmt.Width, gfmt.Height);
+							Graphics	g = Graphics.FromImage(b);
 							
-							Graphics.FromImage(b).Clear(System.Drawing.Color.White);
+							g.Clear(System.Drawing.Color.White);
 							
 							b.Save(Path.Combine(dirname, "blankslide.png"), System.Drawing.Imaging.ImageFormat.Png);
+							g.Dispose();
+							b.Dispose();
 						}
 					}
 
@@ -623,7 +626,12 @@ namespace OfficeExportWizardAddin
 			}
 			catch (Exception exc)
 			{
+				if ( progress != null ) progress.Close();
 				MessageBox.Show(exc.ToString());
+				save_strategy.Reset();
+				e.Cancel = true;
+				SetupButtons();
+				System.Windows.Forms.Cursor.Current = Cursors.Default;
 			}
 		}
 
@@ -774,6 +782,7 @@ namespace OfficeExportWizardAddin
 			
 			StreamReader	sr = new StreamReader(path);
 			filestring = sr.ReadToEnd();
+			sr.Close();
 			filestring = filestring.Replace("__HT__", cs.HeaderTextColor);
 			filestring = filestring.Replace("__HB__", cs.HeaderBgColor);
 			filestring = filestring.Replace("__HL__", cs.HeaderLinkColor);
