@@ -194,7 +194,7 @@ namespace OfficeExportWizardAddin
             origtarget = target = targetPart;
 		
 			para = new Paragraph(target);
-            toc = new ListBuilder(target, hangingBullet);
+            toc = new ListBuilder(target, null);	// its links carry no font size of their own: not the bullets' 1pt style
 
             if (targetPart is WordDocument)
             {

@@ -322,6 +322,7 @@ namespace OfficeExportWizardAddin.Tests
 			Assert.Contains(">Tulips<", text);
 			Assert.Contains(">18</td>", text);
 			Assert.DoesNotContain("sublist", text);	// the nested table of contents stands in its item
+			Assert.DoesNotMatch("<div class=\"toc\">\\s*<h2>[^<]*</h2>\\s*<ol class=", text);	// nor in the bullets' 1pt style
 		}
 
 		[Fact]
