@@ -1279,7 +1279,7 @@ namespace OfficeExportWizardAddin
 
             // Skip \' X skippable fillers, as many as \uc says (1 by default)
             // Newlines seem to be skippable fillers too!
-            int check = i, fillers = lookup("uc") == null ? 1 : int.Parse(lookup("uc"));
+            int check = i, fillers = int.Parse(lookup("uc") ?? "1");
             while (true)
             {
                 if (fillers > 0 && str.Length - i >= 2 && str.Substring(i, 2) == "\\'") { i += 4; fillers--; }
