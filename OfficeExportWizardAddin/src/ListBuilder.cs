@@ -57,7 +57,7 @@ namespace OfficeExportWizardAddin
 							.Invoke(new object[] {list});
 						newList.PartStyle = _listStyle;
 						// add the new list to the list hierarchy
-						list.Add ((OfficePart)newList);
+						list.Add (newList);
 						// push new list onto the stack
 						st.Push(newList);
 						list = newList;
@@ -80,7 +80,7 @@ namespace OfficeExportWizardAddin
 					}
 
 					st.Push(list);
-					TheLists.Content.Add ((OfficePart)list);
+					TheLists.Content.Add (list);
 				}
 				finally
 				{
@@ -95,7 +95,7 @@ namespace OfficeExportWizardAddin
 			ListItem item = new ListItem (list);
 			item.Content = body;
 			item.Content.Parent = item;
-			list.ListItems.Add ((OfficePart)item);
+			list.ListItems.Add (item);
 			
 			item.PartStyle = style;
 

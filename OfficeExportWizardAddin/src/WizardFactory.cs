@@ -9,8 +9,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 
-using IDataObject = System.Object;
-
 using Excel = Microsoft.Office.Interop.Excel;
 using Office = Microsoft.Office.Core;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
@@ -740,7 +738,7 @@ namespace OfficeExportWizardAddin
                                             ((Image)oPart).PathName = savedImageInfo.Filename;
                                             oPart.LayoutRegion = GetLayoutRegion(slide, shape);
                                             oPart.PartStyle = wizard.TheDocument.GetStyle(GetTextFrameStyle(oslide, oPart));
-                                            ((OfficeParts)oslide).Add(oPart);
+                                            oslide.Add(oPart);
                                             oPart = null;
                                         }
                                     }
@@ -786,7 +784,7 @@ namespace OfficeExportWizardAddin
                                 oPart.PartStyle = wizard.TheDocument.GetStyle(GetTextFrameStyle(oslide, oPart));
                                 if(shape.Type == Office.MsoShapeType.msoComment)
                                     oPart.IsReviewNote = true;
-                                ((OfficeParts)oslide).Add(oPart);
+                                oslide.Add(oPart);
                                 oPart = null;
 
                             }// if
@@ -813,7 +811,7 @@ namespace OfficeExportWizardAddin
                         oPart.PartStyle = wizard.TheDocument.GetStyle(GetTextFrameStyle(oslide, oPart));
                         ExtractText(wizard.TheDocument, shape.TextFrame, (OfficeParts)oPart);
 
-                        ((OfficeParts)oslide).Add(oPart);
+                        oslide.Add(oPart);
                         oPart = null;
 
                     }//if
@@ -830,7 +828,7 @@ namespace OfficeExportWizardAddin
                             oPart = new OfficeParts(oslide);
                             ExtractText(wizard.TheDocument, shape.TextFrame, (OfficeParts)oPart);
                             oPart.IsSpeakerNote = true;
-                            ((OfficeParts)oslide).Add(oPart);
+                            oslide.Add(oPart);
 
                             oPart = null;
 
@@ -843,7 +841,7 @@ namespace OfficeExportWizardAddin
                 // add the slide to the document
                 Presentation presentation = wizard.TheDocument as Presentation;
                 if (presentation != null)
-                    ((OfficeParts)presentation).Add(oslide);
+                    presentation.Add(oslide);
 
                 // process some Windows events
                 Application.DoEvents();
@@ -1358,8 +1356,8 @@ namespace OfficeExportWizardAddin
                     {
                         chart = (Excel.Chart)curobj;
 
-                        sheetPart = new Sheet((OfficePart)wizard.TheDocument, sheetNumber, chart.Name);
-                        ((OfficeParts)wizard.TheDocument).Add(sheetPart);
+                        sheetPart = new Sheet(wizard.TheDocument, sheetNumber, chart.Name);
+                        wizard.TheDocument.Add(sheetPart);
 
                         chart.CopyPicture(Excel.XlPictureAppearance.xlScreen,
                             Excel.XlCopyPictureFormat.xlBitmap, Excel.XlPictureAppearance.xlScreen);
@@ -1367,7 +1365,7 @@ namespace OfficeExportWizardAddin
                             wizard.Handle, images);
                         shapeWrapper = OfficeShapeWrapper.OfficeShapeWrapperFactory(chart, appWrapper.ActiveDocument);
 
-                        chartWrapper = (OfficeChartWrapper)(new ExcelChartWrapper(chart));
+                        chartWrapper = new ExcelChartWrapper(chart);
                         if (chartWrapper == null)
                         {
                             thisOutlineDocumentPart = new Image(sheetPart);
@@ -1388,7 +1386,7 @@ namespace OfficeExportWizardAddin
                             step.OfficePart = thisOutlineDocumentPart;
                             step.ShapeWrapper = shapeWrapper;
                             listOfSteps.Add(step);
-                            ((OfficeParts)sheetPart).Add(thisOutlineDocumentPart);
+                            sheetPart.Add(thisOutlineDocumentPart);
                             thisOutlineDocumentPart = null;
                         }
                     }
@@ -1410,7 +1408,7 @@ namespace OfficeExportWizardAddin
                     thisOutlineDocumentContent = new OfficeParts(thisSheet);
                     ProcessRange(wizard.TheDocument, worksheetObj.UsedRange, thisOutlineDocumentContent);
                     thisSheet.Add(thisOutlineDocumentContent);
-                    ((OfficeParts)wizard.TheDocument).Add(thisSheet);
+                    wizard.TheDocument.Add(thisSheet);
                     thisOutlineDocumentContent = null;
 
                     int chartcount = 0;
@@ -1426,7 +1424,7 @@ namespace OfficeExportWizardAddin
                             savedImageInfo = SaveClipboardAsPNG(Path.Combine(wizard.Config.ImageDirectory.FullName,
                                 GetImageFileName(images.Count + 1)), wizard.Handle, images);
                             shapeWrapper = OfficeShapeWrapper.OfficeShapeWrapperFactory(chartImage, appWrapper.ActiveDocument);
-                            chartWrapper = (OfficeChartWrapper)(new ExcelChartWrapper(chartImage));
+                            chartWrapper = new ExcelChartWrapper(chartImage);
                             if (chartWrapper == null)
                             {
                                 thisOutlineDocumentPart = new Image(thisSheet);
@@ -1455,7 +1453,7 @@ namespace OfficeExportWizardAddin
                                 // exporting clipboard bitmap: chart
                                 listOfSteps.Add(step);
 
-                                ((OfficeParts)thisSheet).Add(thisOutlineDocumentPart);
+                                thisSheet.Add(thisOutlineDocumentPart);
 
                                 thisOutlineDocumentPart = null;
                             }
@@ -1515,7 +1513,7 @@ namespace OfficeExportWizardAddin
                                                 thisOutlineDocumentPart = new WordArt(thisSheet, shape.TextEffect.Text);
                                                 ((Image)thisOutlineDocumentPart).PathName = savedImageInfo.Filename;
 
-                                                ((OfficeParts)thisSheet).Add(thisOutlineDocumentPart);
+                                                thisSheet.Add(thisOutlineDocumentPart);
                                                 thisOutlineDocumentPart = null;
                                             }
                                         }
@@ -1545,7 +1543,7 @@ namespace OfficeExportWizardAddin
                                                 textcharacters.Text);
 
                                             // Add the part
-                                            ((Image)thisOutlineDocumentPart).TextFrame = (OfficePart)theTextFrame;
+                                            ((Image)thisOutlineDocumentPart).TextFrame = theTextFrame;
                                         }
                                     }
                                     catch (Exception)
@@ -1569,7 +1567,7 @@ namespace OfficeExportWizardAddin
                                     if (shape.Type == Office.MsoShapeType.msoComment)
                                         thisOutlineDocumentPart.IsReviewNote = true;
 
-                                    ((OfficeParts)thisSheet).Add(thisOutlineDocumentPart);
+                                    thisSheet.Add(thisOutlineDocumentPart);
 
                                     thisOutlineDocumentPart = null;
 
@@ -1594,7 +1592,7 @@ namespace OfficeExportWizardAddin
                             if (shape.Type == Office.MsoShapeType.msoComment)
                                 thisOutlineDocumentPart.IsReviewNote = true;
 
-                            ((OfficeParts)thisSheet).Add(thisOutlineDocumentPart);
+                            thisSheet.Add(thisOutlineDocumentPart);
 
                             thisOutlineDocumentPart = null;
 

@@ -256,18 +256,14 @@ namespace OfficeExportWizardAddin
 				}
 			}
 				// Produce screenshots.
-				Office.MsoShapeType		Msoshapecomment = Office.MsoShapeType.msoComment;
-				Office.MsoTriState		None = Office.MsoTriState.msoFalse;
-				Office.MsoTriState		All = Office.MsoTriState.msoTrue;
 				
 				if ( wizard.TheDocument is Presentation )
 				{
 					int currslide = 0;
 
-					PowerPointWizard		ppwizard = (PowerPointWizard) Wizard;
-					PowerPointAppWrapper	appwrapper = (PowerPointAppWrapper) ppwizard.AppWrapper;
+					PowerPointAppWrapper	appwrapper = (PowerPointAppWrapper) wizard.AppWrapper;
 
-					foreach ( OutputFormat ofmt in ppwizard.Config.OutputFormats )
+					foreach ( OutputFormat ofmt in wizard.Config.OutputFormats )
 					{
 						GraphicOutputFormat	gfmt = ofmt as GraphicOutputFormat;
 						if ( gfmt != null )
@@ -292,12 +288,12 @@ namespace OfficeExportWizardAddin
 						currslide++;
 						if (currslide > wizard.TheDocument.Count) break;	// the slides the wizard took (an unregistered copy takes five)
 						
-						if (!((OfficeExportBaseWizard) Wizard).Config.IncludeReviewNotes)
+						if (!wizard.Config.IncludeReviewNotes)
 							foreach ( PowerPoint.Shape shape in slide.Shapes )
-								if ( shape.Type == Msoshapecomment )
-									shape.Visible = None;
+								if ( shape.Type == Office.MsoShapeType.msoComment )
+									shape.Visible = Office.MsoTriState.msoFalse;
 						
-						foreach ( OutputFormat ofmt in ppwizard.Config.OutputFormats )
+						foreach ( OutputFormat ofmt in wizard.Config.OutputFormats )
 						{
 							GraphicOutputFormat	gfmt = ofmt as GraphicOutputFormat;
 							if ( gfmt != null )
@@ -311,8 +307,8 @@ namespace OfficeExportWizardAddin
 						}
 						
 						foreach ( PowerPoint.Shape shape in slide.Shapes )
-							if ( shape.Type == Msoshapecomment )
-								shape.Visible = All;
+							if ( shape.Type == Office.MsoShapeType.msoComment )
+								shape.Visible = Office.MsoTriState.msoTrue;
 						Application.DoEvents();
 					}
 
@@ -694,8 +690,6 @@ namespace OfficeExportWizardAddin
 
 		private void SetupResources( string lang )
 		{
-			object		o;
-			
 			while ( true )
 			{
 				try
@@ -704,7 +698,7 @@ namespace OfficeExportWizardAddin
 						"OfficeExportWizardAddin.OutputStrings" + (lang=="" ? "" : "_" + lang),
 						typeof(OfficeDocument).Assembly);
 					// Fill cache.
-					o = resources.GetString("available_formats");
+					resources.GetString("available_formats");
 					break;
 				}
 				catch ( MissingManifestResourceException )
