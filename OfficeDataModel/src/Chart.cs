@@ -87,10 +87,10 @@ namespace OfficeExportWizardAddin
 			string[] rsp = keywordRe.Split( TextChart==null?"":TextChart );
 			for( int i = 0; i < rsp.Length; i++ )
 			{
-				string foo = rsp[i].Trim();
-				if ( foo.StartsWith("Row") )
+				string token = rsp[i].Trim();
+				if ( token.StartsWith("Row") )
 				{
-					if ( foo.IndexOf("Row1:") >= 0 ) // new chart
+					if ( token.IndexOf("Row1:") >= 0 ) // new chart
 					{
 						Categories=new DataItemCollection();
 						isCategoriesRow = true;
@@ -105,7 +105,7 @@ namespace OfficeExportWizardAddin
 					i_item = 0; // reset: going on to new row
 				}
 					// these next two cases must occur in the format "header1: ***" ,with me ":" and space included in the re match
-				else if ( foo.StartsWith("Header") ) 
+				else if ( token.StartsWith("Header") ) 
 				{
 
 					di = new StringDataItem(rsp[++i].Trim()); // row label
@@ -121,14 +121,14 @@ namespace OfficeExportWizardAddin
 						key = di;
 					}
 				}
-				else if ( foo.StartsWith("Item") ) 
+				else if ( token.StartsWith("Item") ) 
 				{
 					di = new StringDataItem(rsp[++i].Trim()); // row label
 					di.headers += " " + Categories[i_item].id + " " + key.id;
 					s.DataItems.Add (di);
 					i_item++;
 				}
-				else if ( foo.StartsWith("Abbr") ) 
+				else if ( token.StartsWith("Abbr") ) 
 				{
 					di.abbr = rsp[++i].Trim(); // row label
 				}

@@ -370,7 +370,7 @@ namespace OfficeExportWizardAddin
 
                 if (Dest != null && Dest != "do")
                 {
-                    handledesttext(hchars + nexttext2(str, ref c));
+                    handledesttext(hchars + nextgrouptext(str, ref c));
                     continue;
                 }
 
@@ -477,63 +477,63 @@ namespace OfficeExportWizardAddin
 
 		private void handlecmd(string cmd, string param, string str, ref int i)
 		{
-            if (hashThis == null)
+            if (cmdcases == null)
             {
                 // Standard, tested, and cut
-                hashThis = new System.Collections.Hashtable(92, 0.5F);
-                hashThis.Add("colortbl", 0);
-                hashThis.Add("fonttbl", 1);
-                hashThis.Add("stylesheet", 2);
-                hashThis.Add("*", 3);
-                hashThis.Add("red", 4);
-                hashThis.Add("blue", 5);
-                hashThis.Add("green", 6);
-                hashThis.Add("line", 7);
-                hashThis.Add("par", 8);
-                hashThis.Add("b", 9);
-                hashThis.Add("i", 10);
-                hashThis.Add("ul", 11);
-                hashThis.Add("embo", 12);
-                hashThis.Add("shad", 13);
-                hashThis.Add("fldrslt", 14);
-                hashThis.Add("header", 15);
-                hashThis.Add("footer", 16);
-                hashThis.Add("bliptag", 17);
-                hashThis.Add("shp", 18);
-                hashThis.Add("pict", 19);
-                hashThis.Add("f", 20);
-                hashThis.Add("fs", 21);
-                hashThis.Add("up", 22);
-                hashThis.Add("dn", 23);
-                hashThis.Add("cf", 24);
-                hashThis.Add("ilvl", 25);
-                hashThis.Add("uc", 26);
-                hashThis.Add("fcharset", 27);
-                hashThis.Add("plain", 28);
-                hashThis.Add("ql", 29);
-                hashThis.Add("qc", 30);
-                hashThis.Add("qr", 31);
-                hashThis.Add("qj", 32);
-                hashThis.Add("sn", 33);
-                hashThis.Add("sv", 34);
-                hashThis.Add("clvmgf", 35);
-                hashThis.Add("clvmrg", 36);
-                hashThis.Add("listtext", 37);
-                hashThis.Add("intbl", 38);
-                hashThis.Add("cell", 39);
-                hashThis.Add("clw", 40);
-                hashThis.Add("trowd", 41);
-                hashThis.Add("pard", 42);
-                hashThis.Add("s", 43);
-                hashThis.Add("pntext", 44);
-                hashThis.Add("sect", 45);
+                cmdcases = new System.Collections.Hashtable(92, 0.5F);
+                cmdcases.Add("colortbl", 0);
+                cmdcases.Add("fonttbl", 1);
+                cmdcases.Add("stylesheet", 2);
+                cmdcases.Add("*", 3);
+                cmdcases.Add("red", 4);
+                cmdcases.Add("blue", 5);
+                cmdcases.Add("green", 6);
+                cmdcases.Add("line", 7);
+                cmdcases.Add("par", 8);
+                cmdcases.Add("b", 9);
+                cmdcases.Add("i", 10);
+                cmdcases.Add("ul", 11);
+                cmdcases.Add("embo", 12);
+                cmdcases.Add("shad", 13);
+                cmdcases.Add("fldrslt", 14);
+                cmdcases.Add("header", 15);
+                cmdcases.Add("footer", 16);
+                cmdcases.Add("bliptag", 17);
+                cmdcases.Add("shp", 18);
+                cmdcases.Add("pict", 19);
+                cmdcases.Add("f", 20);
+                cmdcases.Add("fs", 21);
+                cmdcases.Add("up", 22);
+                cmdcases.Add("dn", 23);
+                cmdcases.Add("cf", 24);
+                cmdcases.Add("ilvl", 25);
+                cmdcases.Add("uc", 26);
+                cmdcases.Add("fcharset", 27);
+                cmdcases.Add("plain", 28);
+                cmdcases.Add("ql", 29);
+                cmdcases.Add("qc", 30);
+                cmdcases.Add("qr", 31);
+                cmdcases.Add("qj", 32);
+                cmdcases.Add("sn", 33);
+                cmdcases.Add("sv", 34);
+                cmdcases.Add("clvmgf", 35);
+                cmdcases.Add("clvmrg", 36);
+                cmdcases.Add("listtext", 37);
+                cmdcases.Add("intbl", 38);
+                cmdcases.Add("cell", 39);
+                cmdcases.Add("clw", 40);
+                cmdcases.Add("trowd", 41);
+                cmdcases.Add("pard", 42);
+                cmdcases.Add("s", 43);
+                cmdcases.Add("pntext", 44);
+                cmdcases.Add("sect", 45);
             }
 
 			int Width=0;
 			OfficeParts oeons = target as OfficeParts;
 
             // Unknown control words are ignored
-            object index = cmd == null ? null : hashThis[cmd];
+            object index = cmd == null ? null : cmdcases[cmd];
             if (index == null) return;
 
             switch ((int)index)
@@ -1327,7 +1327,7 @@ namespace OfficeExportWizardAddin
             return ret.Replace("\n","").Replace("\r","");
         }
 
-        private static string nexttext2(string str, ref int i)
+        private static string nextgrouptext(string str, ref int i)
         {
             // Traverse the next block to have a read, then trim len-1 off the end
             int c = i, brack;
@@ -1408,7 +1408,7 @@ namespace OfficeExportWizardAddin
         }
 
         // Lookup table from control word to handler case, built once
-        private static System.Collections.Hashtable hashThis = null;
+        private static System.Collections.Hashtable cmdcases = null;
         private class RowEndMemento { public RowEndMemento() { } }
 	}
 }

@@ -1042,7 +1042,7 @@ namespace OfficeExportWizardAddin
                                 shapeWrapper.ShapeContent = chartWrapper;
                                 // skip the chart if it could not be converted
                                 if (chartWrapper != null) 
-                                    chartWrapper.ToChart2(thisOutlineDocumentPart.Parent, thisOutlineDocumentPart as Chart);
+                                    chartWrapper.ToChart(thisOutlineDocumentPart.Parent, thisOutlineDocumentPart as Chart);
                             }
                         }
                         else if(shapeWrapper.IsTextEffect)
@@ -1160,7 +1160,7 @@ namespace OfficeExportWizardAddin
                                 shapeWrapper.ShapeContent = chartWrapper;
 
                                 if (chartWrapper != null)
-                                    chartWrapper.ToChart2(thisOutlineDocumentPart.Parent, thisOutlineDocumentPart as Chart);
+                                    chartWrapper.ToChart(thisOutlineDocumentPart.Parent, thisOutlineDocumentPart as Chart);
                             }
                         }
                         else if (shape.Type == Word.WdInlineShapeType.wdInlineShapePicture)

@@ -14,7 +14,7 @@ using Word = Microsoft.Office.Interop.Word;
 namespace OfficeExportWizardAddin.Tests
 {
 	/// <summary>
-	/// The jobs as the program joins them: the stand-in applications open the samples, WizardFactory builds
+	/// Each wizard from start to end: the stand-in applications open the samples, WizardFactory builds
 	/// the wizard, its own steps describe the pictures and publish to disk.
 	/// </summary>
 	public class FlowTests : IDisposable

@@ -24,11 +24,11 @@ namespace OfficeExportWizardAddin
         public override Chart ToChart(OfficeComponent parent)
         {
             Chart chart = new Chart(parent);
-            ToChart2(parent, chart);
+            ToChart(parent, chart);
             return chart;
         }
 
-        public override void ToChart2(OfficeComponent parent, Chart chart)
+        public override void ToChart(OfficeComponent parent, Chart chart)
         {
             FillChart(chart, ReadDataSheet());
         }

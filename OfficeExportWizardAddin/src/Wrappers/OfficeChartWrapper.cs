@@ -35,7 +35,7 @@ namespace OfficeExportWizardAddin
         /// <summary>
         /// Fill a chart part (made by the RTF parser) with the chart's categories and series.
         /// </summary>
-        public abstract void ToChart2(OfficeComponent parent, Chart chart);
+        public abstract void ToChart(OfficeComponent parent, Chart chart);
 
         /// <summary>
         /// Fill a chart from a table laid out as a datasheet: row 0 holds the categories
