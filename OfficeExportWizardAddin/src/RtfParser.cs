@@ -881,7 +881,7 @@ namespace OfficeExportWizardAddin
                     if(target != origtarget) handlecmd("par","",str,ref i);
 
                     target = new Section(origtarget, ++sectionnum);
-                    (origtarget as OfficeParts).Add(target as Section);
+                    (origtarget as OfficeParts).Add(target);
                     break;
 
                 default:
