@@ -114,8 +114,8 @@ namespace OfficeExportWizardAddin
 				case ListStyle.Circle:				return "circle";
 				case ListStyle.Disc:				return "disc";
 				case ListStyle.Square:				return "square";
-				// the lists' own style: items indented, no marker
-				case ListStyle.HangingBullet:		return "none";
+				// the lists' own style: the items' markers hang as the browser draws them
+				case ListStyle.HangingBullet:		return "";
 				// a dash is no CSS list-style-type; a plain bullet is the closest
 				case ListStyle.Hyphen:				return "disc";
 				case ListStyle.None:				return "";
@@ -440,7 +440,7 @@ namespace OfficeExportWizardAddin
 			if (BackgroundColor != null && mode == StyleOutputMode.Screen)
 				sb.Append("\tbackground-color: " + BackgroundColor + ";\r\n");
 			// this is applied to a list item
-			if (ListItemStyle != ListStyle.None)
+			if (ListStyleCSSName(ListItemStyle) != "")
 				sb.Append("\tlist-style-type: " + ListStyleCSSName(ListItemStyle) + ";\r\n");
 
 

@@ -185,7 +185,6 @@ namespace OfficeExportWizardAddin
             if (hangingBullet == null)
             {
                 hangingBullet = new TextStyle("hangingbullet");
-                hangingBullet.FontSize = 1;
                 hangingBullet.ListItemStyle = TextStyle.ListStyle.HangingBullet;
                 owner.AddStyle(hangingBullet.Name, hangingBullet);
             }

@@ -437,7 +437,6 @@ namespace OfficeExportWizardAddin
             if (indentStyle == null || doc.GetStyle(indentStyle.Name) == null)
             {
                 indentStyle = new TextStyle("hangingbullet");
-                indentStyle.FontSize = 1;
                 indentStyle.ListItemStyle = TextStyle.ListStyle.HangingBullet;
                 doc.AddStyle(indentStyle.Name, indentStyle);
             }

@@ -112,7 +112,7 @@ namespace OfficeExportWizardAddin.Tests
 			Assert.Contains("\tbackground-color: #FFFF00;", screen);
 			Assert.Contains("\tfont-family: \"Arial\", sans-serif;", screen);
 			Assert.Contains("\ttext-align: center;", screen);
-			Assert.Contains("\tlist-style-type: none;", screen);
+			Assert.DoesNotContain("list-style-type", screen);	// a hanging bullet keeps the browser's marker
 			Assert.Equal(screen, ts.ToString());
 
 			string print = ts.ToString(TextStyle.StyleOutputMode.Print);

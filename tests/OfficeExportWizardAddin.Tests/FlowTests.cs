@@ -308,6 +308,18 @@ namespace OfficeExportWizardAddin.Tests
 			return all;
 		}
 
+		// the document's lists show their markers: no list's class draws its items at 1pt or without a marker
+		private static void ListMarkersShow(string files, string text)
+		{
+			string css = File.ReadAllText(Path.Combine(files, "generatedstyles_screen.css"));
+			foreach (Match m in Regex.Matches(text, "<(?:ul|ol) class=\"([^\"]*)\""))
+			{
+				string rule = Regex.Match(css, "\\." + m.Groups[1].Value + "\\s*\\{[^}]*\\}").Value;
+				Assert.DoesNotContain("font-size: 1pt;", rule);
+				Assert.DoesNotContain("list-style-type: none;", rule);
+			}
+		}
+
 		[Fact]
 		public void WordDocumentPublishedToDisk()
 		{
@@ -323,6 +335,7 @@ namespace OfficeExportWizardAddin.Tests
 			Assert.Contains(">18</td>", text);
 			Assert.DoesNotContain("sublist", text);	// the nested table of contents stands in its item
 			Assert.DoesNotMatch("<div class=\"toc\">\\s*<h2>[^<]*</h2>\\s*<ol class=", text);	// nor in the bullets' 1pt style
+			ListMarkersShow(files, text);
 		}
 
 		[Fact]
@@ -339,6 +352,7 @@ namespace OfficeExportWizardAddin.Tests
 			Assert.Contains("<caption>Chart 2</caption>", text);
 			Assert.Contains(">125</td>", text);
 			Assert.DoesNotContain("sublist", text);	// the sub-level stands in its item
+			ListMarkersShow(files, text);
 		}
 
 		[Fact]
